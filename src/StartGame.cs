@@ -1,0 +1,155 @@
+using UnityEngine;
+using System.IO;
+using System.Text;
+
+public class StartGame : MonoBehaviour {
+        public static SettingsClass SettingsJSON = new SettingsClass();
+
+    private void Awake()
+    {
+       Application.targetFrameRate = 60;
+
+       Screen.sleepTimeout = SleepTimeout.NeverSleep;
+    }
+
+    private void InitBanner()
+    {
+        string appKey = "YOUR_APPODEAL_APP_KEY";
+        AppodealAds.Unity.Api.Appodeal.initialize(appKey, 135);
+
+        GBgame.StartAds=true;
+
+        print("init ads");
+    }
+
+
+
+
+
+
+    void Start () {
+        if(!GBgame.StartAds)
+        InitBanner();
+        if (!Directory.Exists(Application.persistentDataPath + "/levels"))
+        {
+            Directory.CreateDirectory(Application.persistentDataPath + "/levels");
+        }
+
+       if (!Directory.Exists(Application.persistentDataPath + "/best"))
+       { 
+           Directory.CreateDirectory(Application.persistentDataPath + "/best"); 
+       }
+
+        if (!File.Exists(Application.persistentDataPath + "/settings"))
+        {
+            string ssj = JsonUtility.ToJson(SettingsJSON);
+            File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
+
+            byte[] textBytes = Resources.Load<TextAsset>("track17").bytes;
+           string path = Application.persistentDataPath + "/levels" + "/track17";
+            File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
+
+            Texture2D tex2= Resources.Load("track17") as Texture2D;
+
+            File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17.jpg", tex2.EncodeToJPG());
+        }
+        
+
+        if (File.Exists(Application.persistentDataPath + "/settings"))
+        {
+
+            string sas = File.ReadAllText(Application.persistentDataPath + "/settings");
+             
+            JsonUtility.FromJsonOverwrite(sas, SettingsJSON);
+            GB.Login = SettingsJSON.login;
+            GB.password = SettingsJSON.password;
+            GB.CameraZoom = SettingsJSON.camera;
+            GB.sound_off = SettingsJSON.sound_off;
+            GB.music_off = SettingsJSON.music_off;
+            GB.blood_off = SettingsJSON.blood_off;
+            GB.res = SettingsJSON.res;
+            GB.res_w = Screen.currentResolution.width;
+            GB.res_h = Screen.currentResolution.height;
+
+            base.SendMessage("LoadBloodB");
+            base.SendMessage("LoadSoundsB");
+            base.SendMessage("LoadMusicB");
+            if (!string.IsNullOrEmpty(GB.Login))
+            {
+                base.SendMessage("LoginStart");
+            }
+
+
+            if (SettingsJSON.r == 0)
+            {
+                SettingsJSON.r = 1;
+                string ssj = JsonUtility.ToJson(SettingsJSON);
+                File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
+
+                byte[] textBytes = Resources.Load<TextAsset>("track17").bytes;
+                string path = Application.persistentDataPath + "/levels" + "/track17";
+                File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
+
+                Texture2D tex2 = Resources.Load("track17") as Texture2D;
+
+                File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17.jpg", tex2.EncodeToJPG());
+            }
+
+
+            if (SettingsJSON.r == 1)
+            {
+                SettingsJSON.r = 2;
+
+                string[] files = Directory.GetFiles(Application.persistentDataPath + "/levels");
+                foreach (string file in files)
+                {
+                    string pProjectPath = Path.GetFileName(file);
+                    if (!pProjectPath.Contains("."))
+                    {
+                        string ff = File.ReadAllText(Application.persistentDataPath + "/levels/" + Path.GetFileName(file));
+                        if (ff.Contains("cam_pos"))
+                        {
+                            byte[] ss = Encoding.UTF8.GetBytes(ff);
+                            byte[] TrackLig = LZMAtools.CompressByteArrayToLZMAByteArray(ss);
+
+                            File.WriteAllBytes(Application.persistentDataPath + "/levels/" + Path.GetFileName(file), TrackLig);
+                        }
+
+                    }
+                }
+            }
+
+        }
+
+
+    }
+
+
+    void SaveSetting()
+    {
+
+        if (File.Exists(Application.persistentDataPath + "/settings"))
+        {
+            SettingsJSON.login = GB.Login;
+            SettingsJSON.password = GB.password;
+            SettingsJSON.sound_off = GB.sound_off;
+            SettingsJSON.music_off = GB.music_off;
+            SettingsJSON.blood_off = GB.blood_off;
+            SettingsJSON.res = GB.res;
+
+            string ssj = JsonUtility.ToJson(SettingsJSON);
+            File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
+        }
+    }
+
+  
+	
+	// Update is called once per frame
+	void Update () {
+
+
+       
+
+		
+	}
+}
