@@ -1,0 +1,111 @@
+// The engine's part for a console: loads the menu, runs frames and passes typed input to the game.
+// Commands, one a line: frames N | key NAME N | button NAME | slide NAME V | toggle NAME on|off |
+// type NAME TEXT | swipe DX DY | drag DX | contact A B | select ID | scene NAME | texts | quit
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    static GameObject Active(string name) => GameObject.Find(name);
+
+    static T Control<T>(string name) where T : Component
+    {
+        T control = Active(name)?.GetComponent<T>();
+        if (control == null) Console.WriteLine("no active " + typeof(T).Name + " named " + name);
+        return control;
+    }
+
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+    /// <summary>The physics engine's part: both objects get their trigger and collision messages.</summary>
+    static void Contact(GameObject a, GameObject b)
+    {
+        foreach (var (self, other) in new[] { (a, b), (b, a) })
+            foreach (MonoBehaviour script in self.GetComponents<MonoBehaviour>())
+            {
+                PlayerLoop.Call(script, "OnTriggerEnter2D", other.GetComponent<Collider2D>());
+                PlayerLoop.Call(script, "OnCollisionEnter2D", new Collision2D { gameObject = other, contacts = new ContactPoint2D[1] });
+            }
+    }
+
+    public static void Main()
+    {
+        PlayerLoop.SceneBuilder = Scenes.Build;
+        SceneManager.LoadScene("menu");
+        PlayerLoop.Frames(2);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            try
+            {
+                switch (w[0])
+                {
+                    case "quit": return;
+                    case "frames": PlayerLoop.Frames(int.Parse(w[1])); break;
+                    case "key":
+                        Input.SetKey(w[1], true);
+                        PlayerLoop.Frames(int.Parse(w[2]));
+                        Input.SetKey(w[1], false);
+                        PlayerLoop.Frame();
+                        break;
+                    case "button": Control<Button>(w[1])?.onClick.Invoke(); break;
+                    case "slide": if (Control<Slider>(w[1]) is Slider s) s.value = Number(w[2]); break;
+                    case "toggle": if (Control<Toggle>(w[1]) is Toggle t) t.isOn = w[2] == "on"; break;
+                    case "type":
+                        if (Control<InputField>(w[1]) is InputField field)
+                        {
+                            field.text = string.Join(" ", w.Skip(2));
+                            field.onEndEdit.Invoke(field.text);
+                        }
+                        break;
+                    case "swipe":
+                        Input.touches = new[] { new Touch { position = Vector2.zero, phase = TouchPhase.Began } };
+                        PlayerLoop.Frame();
+                        Input.touches = new[] { new Touch { position = new Vector2(Number(w[1]), Number(w[2])), phase = TouchPhase.Ended } };
+                        PlayerLoop.Frame();
+                        Input.touches = new Touch[0];
+                        PlayerLoop.Frame();
+                        break;
+                    case "drag":
+                        if (Control<SnapScrolling>("Content") is SnapScrolling snap)
+                        {
+                            RectTransform content = snap.GetComponent<RectTransform>();
+                            snap.Scrolling(true);
+                            content.anchoredPosition += new Vector2(Number(w[1]), 0);
+                            snap.SelectPage();
+                            snap.Scrolling(false);
+                        }
+                        break;
+                    case "contact":
+                        GameObject a = Active(w[1]), b = Active(w[2]);
+                        if (a == null || b == null) Console.WriteLine("no active object named " + (a == null ? w[1] : w[2]));
+                        else Contact(a, b);
+                        break;
+                    case "select": Camera.main.SendMessage("select", int.Parse(w[1])); break;
+                    case "scene":
+                        SceneManager.LoadScene(w[1]);
+                        PlayerLoop.Frames(2);
+                        break;
+                    case "texts":
+                        foreach (Text text in PlayerLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Text>())) Console.WriteLine(text.name + ": " + text.text);
+                        break;
+                    default: Console.WriteLine("unknown command: " + w[0]); break;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+            {
+                Console.WriteLine("bad arguments: " + line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Exception: " + e);
+            }
+        }
+    }
+}
