@@ -49,9 +49,10 @@ public static class Program
                     case "quit": return;
                     case "frames": PlayerLoop.Frames(int.Parse(w[1])); break;
                     case "key":
-                        Input.SetKey(w[1], true);
-                        PlayerLoop.Frames(int.Parse(w[2]));
-                        Input.SetKey(w[1], false);
+                        string key = string.Join(" ", w.Skip(1).Take(w.Length - 2));
+                        Input.SetKey(key, true);
+                        PlayerLoop.Frames(int.Parse(w[^1]));
+                        Input.SetKey(key, false);
                         PlayerLoop.Frame();
                         break;
                     case "button": Control<Button>(w[1])?.onClick.Invoke(); break;

@@ -1,0 +1,72 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh start of the game for each test: its own data folder, no objects, and the static
+/// state of the scripts and the engine back to their first values.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string Data = Directory.CreateTempSubdirectory("game-test").FullName;
+
+    static readonly Type[] Statics = {
+        typeof(GB), typeof(GBgame), typeof(Game), typeof(join), typeof(FinishCollision), typeof(Draw_my),
+        typeof(StartGame), typeof(GameUI), typeof(SnapScrolling), typeof(colission), typeof(coliss_jump),
+        typeof(coliss_jump_zad), typeof(SelectLevel), typeof(SceneManager), typeof(Lean.LeanTouch), typeof(Input),
+        typeof(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager),
+    };
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable(Application.DataPathVariable, Data);
+        PlayerLoop.Reset();
+        foreach (Type type in Statics)
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral) Restore(f);
+        PlayerLoop.SceneBuilder = Scenes.Build;
+    }
+
+    static readonly Dictionary<FieldInfo, object> first = new Dictionary<FieldInfo, object>();
+
+    /// <summary>Puts a static field back to its value at the first test: empty collections emptied, settings new.</summary>
+    static void Restore(FieldInfo f)
+    {
+        if (!first.TryGetValue(f, out object value)) first[f] = value = f.GetValue(null);
+        if (value is IEnumerable items && !(value is string) && !items.Cast<object>().Any()) value.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(value, null);
+        if (value is SettingsClass) value = new SettingsClass();
+        if (!f.IsInitOnly) f.SetValue(null, value);
+    }
+
+    public void Dispose()
+    {
+        PlayerLoop.Reset();
+        Directory.Delete(Data, true);
+    }
+
+    /// <summary>Loads a scene as the engine does and runs its first frame.</summary>
+    protected static void Open(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        PlayerLoop.Frames(2);
+    }
+
+    /// <summary>Opens a campaign level in the game scene, as the menu's SelStoryLevel leaves GB.</summary>
+    protected static void Play(string level)
+    {
+        GB.LevelName = level;
+        GB.LevelMenu = "playgame";
+        GB.Perehod = "PlayGame";
+        Open("game");
+    }
+
+    protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+}
