@@ -80,15 +80,13 @@ public class SliderTrigger : MonoBehaviour
 		ACTIVATE_camera.onValueChanged.AddListener(delegate {
 			ValueChangeCheck( );});
 		text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-		// MASS and BOUNCE labels start scaled by 255 here, while ValueChangeCheck later shows the
-		// raw value; a value of 1 reads "255" at start and "1" after the first change.
-		text_r [0].text = System.Convert.ToString ((MASS.value*255).ToString ("#0"));
+		text_r [0].text = System.Convert.ToString ((MASS.value).ToString ("#0"));
 		text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
 		text_ACTIVATE [0].text = System.Convert.ToString ((ACTIVATE.value).ToString ("#0"));
 		text_OBJECT = OBJECT.transform.GetComponentsInChildren<Text> (true);
 		text_OBJECT [0].text = System.Convert.ToString ((OBJECT.value).ToString ("#0"));
 		text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-		text_b [0].text = System.Convert.ToString ((BOUNCE.value*255).ToString ("#0"));
+		text_b [0].text = System.Convert.ToString ((BOUNCE.value).ToString ("#0"));
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
 		text_SMOOTH [0].text = System.Convert.ToString ((SMOOTH.value).ToString ("#0"));
 		text_ROTATE = ROTATE.transform.GetComponentsInChildren<Text> (true);
@@ -366,8 +364,8 @@ public class SliderTrigger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Detaches the switch from the selected shapes: one shape clears whichever end matches it; a
-	/// second shape always clears o2 and collapses the line to the switch.
+	/// Detaches the switch from the selected shapes: one shape clears whichever end matches it; with
+	/// a second shape, the ends that match either shape are cleared and the line collapses to the switch.
 	/// </summary>
 	public void CancelJointSwitch(){
 		new_tr = false;
@@ -416,7 +414,8 @@ public class SliderTrigger : MonoBehaviour
 
 		} 
 		if (t2 != -1 && (switchObj.o2 == t2 || switchObj.o1 == t2)) {
-			switchObj.o2 = 0;
+			if (switchObj.o1 == t1 || switchObj.o1 == t2) switchObj.o1 = 0;
+			if (switchObj.o2 == t1 || switchObj.o2 == t2) switchObj.o2 = 0;
 			LineRenderer[] line = switchObj.GetComponentsInChildren<LineRenderer> ();
 			line [1].SetPosition (0, switchObj.transform.position);
 			line [1].SetPosition (1, switchObj.transform.position);
@@ -456,9 +455,7 @@ public class SliderTrigger : MonoBehaviour
 			text_ACTIVATE [0].text = "Always";
 		}
 		text_ACTIVATE_camera = ACTIVATE_camera.transform.GetComponentsInChildren<Text> (true);
-		// This numeric text is ACTIVATE's value and is only replaced when ACTIVATE_camera holds 0
-		// to 3.
-		text_ACTIVATE_camera [0].text = System.Convert.ToString ((ACTIVATE.value).ToString ("#0"));
+		text_ACTIVATE_camera [0].text = System.Convert.ToString ((ACTIVATE_camera.value).ToString ("#0"));
 		if ((int)ACTIVATE_camera.value == 0) {
 			text_ACTIVATE_camera [0].text = "Player";
 		} else if ((int)ACTIVATE_camera.value == 1) {

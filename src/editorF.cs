@@ -193,18 +193,16 @@ public class editorF{
                 }
                 // The first switch on an object adds the TriggerAct. Later switches append one
                 // more action to its parallel lists, so each index across tr_mass, tr_rot, tr_del,
-                // tr_hide and target_obj is one action. The camera lists grow only when m is
-                // non-empty, so their indexes can fall out of step with the others.
+                // tr_hide, the camera lists and target_obj is one action; a switch without a camera
+                // point adds a zero point and follow 0.
                 if(t.gameObject.GetComponent<TriggerAct>() == null){
                     TriggerAct trigger_act = t.gameObject.AddComponent<TriggerAct>();
                     trigger_act.tr_mass.Add(o[0].m);
                     trigger_act.tr_rot.Add(o[0].r);
                     trigger_act.tr_del.Add(o[0].d);
                     trigger_act.tr_hide.Add(o[0].h);
-                    if(m.Count > 0){
-                        trigger_act.tr_cam_pos.Add(m[0].v);
-                        trigger_act.tr_follow.Add(m[0].f);
-                    }
+                    trigger_act.tr_cam_pos.Add(m.Count > 0 ? m[0].v : Vector3.zero);
+                    trigger_act.tr_follow.Add(m.Count > 0 ? m[0].f : 0);
                     trigger_act.tr_act = a;
                     trigger_act.target_obj.Add(Draw_my.all_object[o2]);
                     // When a is 3 the trigger fires at once, without waiting for contact.
@@ -219,10 +217,8 @@ public class editorF{
                         trigger_act.tr_rot.Add(o[0].r);
                         trigger_act.tr_del.Add(o[0].d);
                         trigger_act.tr_hide.Add(o[0].h);
-                        if(m.Count > 0){
-                            trigger_act.tr_cam_pos.Add(m[0].v);
-                            trigger_act.tr_follow.Add(m[0].f);
-                        }
+                        trigger_act.tr_cam_pos.Add(m.Count > 0 ? m[0].v : Vector3.zero);
+                        trigger_act.tr_follow.Add(m.Count > 0 ? m[0].f : 0);
                         trigger_act.tr_act = a;
                         trigger_act.target_obj.Add(Draw_my.all_object[o2]);
                         trigger_act.tr_on = 0;
@@ -253,10 +249,8 @@ public class editorF{
                     trigger_act.tr_rot.Add(o[0].r);
                     trigger_act.tr_del.Add(o[0].d);
                     trigger_act.tr_hide.Add(o[0].h);
-                    if(m.Count > 0){
-                        trigger_act.tr_cam_pos.Add(m[0].v);
-                        trigger_act.tr_follow.Add(m[0].f);
-                    }
+                    trigger_act.tr_cam_pos.Add(m.Count > 0 ? m[0].v : Vector3.zero);
+                    trigger_act.tr_follow.Add(m.Count > 0 ? m[0].f : 0);
                     trigger_act.tr_act = a;
                     // With one link the triggering object is also its own target.
                     trigger_act.target_obj.Add(Draw_my.all_object[oo]);
@@ -270,10 +264,8 @@ public class editorF{
                         trigger_act.tr_rot.Add(o[0].r);
                         trigger_act.tr_del.Add(o[0].d);
                         trigger_act.tr_hide.Add(o[0].h);
-                        if(m.Count > 0){
-                            trigger_act.tr_cam_pos.Add(m[0].v);
-                            trigger_act.tr_follow.Add(m[0].f);
-                        }
+                        trigger_act.tr_cam_pos.Add(m.Count > 0 ? m[0].v : Vector3.zero);
+                        trigger_act.tr_follow.Add(m.Count > 0 ? m[0].f : 0);
                         trigger_act.tr_act = a;
                         trigger_act.target_obj.Add(Draw_my.all_object[oo]);
                         trigger_act.tr_on = 0;
@@ -313,8 +305,7 @@ public class editorF{
     /// <summary>
     /// Moves a canvas group's alpha toward endAlpha over duration seconds of scaled time. At the
     /// end it snaps to endAlpha, because the last frame can stop short of it. The step is the
-    /// elapsed fraction (0 to 1), not that fraction times the alpha range. It therefore matches a
-    /// linear fade only when the two alphas are 1 apart.
+    /// elapsed fraction (0 to 1) of the distance between the two alphas.
     /// </summary>
     public static IEnumerator FadeCanvas(CanvasGroup canvas, float startAlpha, float endAlpha, float duration){
         float startTime = Time.time;
@@ -323,7 +314,7 @@ public class editorF{
         canvas.alpha = startAlpha;
         while (Time.time <= endTime){
             elapsedTime = Time.time - startTime;
-            float percentage = 1.0f / (duration / elapsedTime);
+            float percentage = 1.0f / (duration / elapsedTime) * Mathf.Abs(startAlpha - endAlpha);
             if (startAlpha > endAlpha){
                 canvas.alpha = startAlpha - percentage;
             }

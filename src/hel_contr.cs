@@ -295,10 +295,10 @@ public class hel_contr : MonoBehaviour {
         }
         if (Jump_key & join.upal == false & GB.dead == false)
             jump_beg = true;
-        // The jump fires on release, and only if either wheel is grounded. The applied impulse is
-        // a fixed 30000 upward; the charge only decides whether a jump happens. About 1 frame of
-        // holding takes it past 10 (8 + 3.7 = 11.7), and releasing in the air drops the charge
-        // without resetting it.
+        // The jump fires on release, and only if either wheel is grounded. The applied force is
+        // the charge times 1000 upward (30000 at the cap); a charge of 10 or less makes no jump.
+        // About 1 frame of holding takes it past 10 (8 + 3.7 = 11.7), and releasing in the air
+        // drops the charge without resetting it.
         if (Jump_key == false & join.upal == false & jump_beg == bl & GB.dead == false) {
             if (coliss_jump.isGrounded | coliss_jump_zad.isGrounded_zad)
             {
@@ -306,7 +306,7 @@ public class hel_contr : MonoBehaviour {
                     sila_jmp = 30;
                 if (sila_jmp > 10)
                 {
-                    rama.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(0, 30000), rama.transform.position);
+                    rama.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(0, sila_jmp * 1000), rama.transform.position);
                 }
                 sila_jmp = 8;
             }

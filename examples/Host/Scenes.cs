@@ -269,9 +269,11 @@ public static class Scenes
 
         // The level kept from the game scene is edited; opened directly, the scene has a light and a
         // text of its own. Either way it holds one switch, built as the editor builds switches.
-        GameObject special = GameObject.Find("Special") ?? Make("Special");
-        if (Draw_my.all_object.Count == 0)
+        GameObject special = GameObject.Find("Special");
+        if (special == null)
         {
+            special = Make("Special");
+            Draw_my.all_object.Clear();
             editorF.CreateLight(2, 2, 0, Color.white, 4, 4, 0, 1, 0, special.transform, true, 0);
             Draw_my.all_object.Add(GB.Rage.id = 1, GB.Rage);
             editorF.CreateText(6, 2, 0, Color.white, "text", 0, 0, 0, special.transform, 1, 20, 0);
