@@ -21,14 +21,14 @@ public static class Program
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
-    /// <summary>The physics engine's part: both objects get their trigger and collision messages.</summary>
-    static void Contact(GameObject a, GameObject b)
+    /// <summary>The physics engine's part: both objects get their trigger and collision messages ("Enter", "Stay" or "Exit").</summary>
+    public static void Contact(GameObject a, GameObject b, string phase = "Enter")
     {
         foreach (var (self, other) in new[] { (a, b), (b, a) })
             foreach (MonoBehaviour script in self.GetComponents<MonoBehaviour>())
             {
-                PlayerLoop.Call(script, "OnTriggerEnter2D", other.GetComponent<Collider2D>());
-                PlayerLoop.Call(script, "OnCollisionEnter2D", new Collision2D { gameObject = other, contacts = new ContactPoint2D[1] });
+                PlayerLoop.Call(script, "OnTrigger" + phase + "2D", other.GetComponent<Collider2D>());
+                PlayerLoop.Call(script, "OnCollision" + phase + "2D", new Collision2D { gameObject = other });
             }
     }
 

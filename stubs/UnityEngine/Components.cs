@@ -88,7 +88,7 @@ namespace UnityEngine
     public class Material : Object
     {
         internal Renderer owner;
-        readonly Dictionary<string, float> values = new Dictionary<string, float>();
+        internal readonly Dictionary<string, float> values = new Dictionary<string, float>();
         public Texture mainTexture;
         public Material() { name = "Default-Material"; }
         public Material(Material source)

@@ -62,10 +62,34 @@ public abstract class GameTest : IDisposable
     /// <summary>Opens a campaign level in the game scene, as the menu's SelStoryLevel leaves GB.</summary>
     protected static void Play(string level)
     {
+        Open("menu");
         GB.LevelName = level;
         GB.LevelMenu = "playgame";
         GB.Perehod = "PlayGame";
         Open("game");
+    }
+
+    /// <summary>Holds a key for some frames, then runs the frame that sees it released.</summary>
+    protected static void Hold(string key, int frames)
+    {
+        Input.SetKey(key, true);
+        PlayerLoop.Frames(frames);
+        Input.SetKey(key, false);
+        PlayerLoop.Frame();
+    }
+
+    /// <summary>The physics engine's report of a contact between two named objects.</summary>
+    protected static void Touch(string a, string b, string phase = "Enter") => Program.Contact(GameObject.Find(a), GameObject.Find(b), phase);
+
+    /// <summary>What the game logs while the action runs.</summary>
+    protected static string Log(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
