@@ -32,6 +32,17 @@ public static class Program
             }
     }
 
+    /// <summary>A touch that begins, then ends DX, DY pixels away, then is gone: a frame each.</summary>
+    public static void Swipe(float dx, float dy)
+    {
+        Input.touches = new[] { new Touch { position = Vector2.zero, phase = TouchPhase.Began } };
+        PlayerLoop.Frame();
+        Input.touches = new[] { new Touch { position = new Vector2(dx, dy), phase = TouchPhase.Ended } };
+        PlayerLoop.Frame();
+        Input.touches = new Touch[0];
+        PlayerLoop.Frame();
+    }
+
     public static void Main()
     {
         PlayerLoop.SceneBuilder = Scenes.Build;
@@ -65,14 +76,7 @@ public static class Program
                             field.onEndEdit.Invoke(field.text);
                         }
                         break;
-                    case "swipe":
-                        Input.touches = new[] { new Touch { position = Vector2.zero, phase = TouchPhase.Began } };
-                        PlayerLoop.Frame();
-                        Input.touches = new[] { new Touch { position = new Vector2(Number(w[1]), Number(w[2])), phase = TouchPhase.Ended } };
-                        PlayerLoop.Frame();
-                        Input.touches = new Touch[0];
-                        PlayerLoop.Frame();
-                        break;
+                    case "swipe": Swipe(Number(w[1]), Number(w[2])); break;
                     case "drag":
                         if (Control<SnapScrolling>("Content") is SnapScrolling snap)
                         {

@@ -35,13 +35,18 @@ public abstract class GameTest : IDisposable
         PlayerLoop.SceneBuilder = Scenes.Build;
     }
 
-    static readonly Dictionary<FieldInfo, object> first = new Dictionary<FieldInfo, object>();
+    static readonly Dictionary<FieldInfo, (object value, bool empty)> first = new Dictionary<FieldInfo, (object, bool)>();
 
-    /// <summary>Puts a static field back to its value at the first test: empty collections emptied, settings new.</summary>
+    /// <summary>Puts a static field back to its value at the first test: collections that were empty emptied, settings new.</summary>
     static void Restore(FieldInfo f)
     {
-        if (!first.TryGetValue(f, out object value)) first[f] = value = f.GetValue(null);
-        if (value is IEnumerable items && !(value is string) && !items.Cast<object>().Any()) value.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(value, null);
+        if (!first.ContainsKey(f))
+        {
+            object v = f.GetValue(null);
+            first[f] = (v, v is IEnumerable e && !(v is string) && !e.Cast<object>().Any());
+        }
+        var (value, empty) = first[f];
+        if (empty) value.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(value, null);
         if (value is SettingsClass) value = new SettingsClass();
         if (!f.IsInitOnly) f.SetValue(null, value);
     }
