@@ -48,7 +48,6 @@ namespace UnityEngine
     }
     public class AnchoredJoint2D : Joint2D
     {
-        public Vector2 anchor;
         public Vector2 connectedAnchor;
     }
     public class HingeJoint2D : AnchoredJoint2D
@@ -77,7 +76,7 @@ namespace UnityEngine
     }
     public class PolygonCollider2D : Collider2D { public Vector2[] points = new Vector2[0]; }
 
-    public struct ContactPoint2D { public Vector2 point; }
+    public struct ContactPoint2D { }
     /// <summary>What the host reports for a contact between two objects.</summary>
     public class Collision2D
     {
@@ -193,9 +192,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour { public Color color = Color.white; }
-    public class Text : Graphic { public string text = ""; }
-    public class Image : Graphic { public Sprite sprite; }
+    public class Text : Behaviour { public string text = ""; }
+    public class Image : Behaviour { public Sprite sprite; }
 
     public struct ColorBlock
     {

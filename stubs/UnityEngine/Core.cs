@@ -25,7 +25,6 @@ namespace UnityEngine
         public override string ToString() => name;
         internal Object Copy() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original) where T : Object => (T)(Object)PlayerLoop.Clone((GameObject)(Object)original, null, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
             (T)(Object)PlayerLoop.Clone((GameObject)(Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -281,7 +280,7 @@ namespace UnityEngine
         static bool composing;
 
         /// <summary>Composes objects as a scene does: their Awake and OnEnable run once all are in place.</summary>
-        public static void Build(Action compose)
+        internal static void Build(Action compose)
         {
             composing = true;
             try { compose(); }

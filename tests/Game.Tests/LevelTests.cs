@@ -87,18 +87,20 @@ public class LevelTests : GameTest
         Assert.Equal(2, Shapes.Length);
     }
 
+    static GameObject New(string prefab) => Object.Instantiate(Resources.Load<GameObject>(prefab), Vector3.zero, Quaternion.identity);
+
     [Fact]
     public void PrefabsInstantiateWithTheComponentsTheScriptsAskFor()
     {
-        GameObject light = Object.Instantiate(Resources.Load<GameObject>("Sprites/s"));
+        GameObject light = New("Sprites/s");
         Assert.True(light.transform is RectTransform && light.GetComponent<SFLight>() && light.GetComponent<PolygonCollider2D>() && light.GetComponent<MeshRenderer>());
-        GameObject text = Object.Instantiate(Resources.Load<GameObject>("Sprites/t"));
+        GameObject text = New("Sprites/t");
         Assert.NotNull(text.GetComponentInChildren<TextMesh>().GetComponent<Renderer>());
-        GameObject sw = Object.Instantiate(Resources.Load<GameObject>("Sprites/w"));
+        GameObject sw = New("Sprites/w");
         Assert.All(sw.GetComponentsInChildren<LineRenderer>(), l => Assert.Equal(3, l.positions.Length));
         Assert.Equal(2, sw.GetComponentsInChildren<LineRenderer>().Length);
-        Assert.NotNull(Object.Instantiate(Resources.Load<GameObject>("Sprites/EmptyRot")).GetComponent<Rigidbody2D>());
-        GameObject loading = Object.Instantiate(Resources.Load<GameObject>("Sprites/CanvasLoading"));
+        Assert.NotNull(New("Sprites/EmptyRot").GetComponent<Rigidbody2D>());
+        GameObject loading = New("Sprites/CanvasLoading");
         fade overlay = loading.GetComponentInChildren<fade>();
         Assert.Same(loading, overlay.Can);
         Assert.NotNull(overlay.GetComponent<CanvasGroup>());

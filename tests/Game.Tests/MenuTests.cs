@@ -114,7 +114,7 @@ public class MenuTests : GameTest
             GB.Perehod = mode;
             GB.LevelMenu = "playgame";
             GB.LevelName = "The_begin";
-            Object.Instantiate(prefab);
+            Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
             string loaded = null;
             SceneManager.sceneUnloaded += _ => loaded = GameObject.Find("Loading") ? "kept" : "lost";
             PlayerLoop.Frames(20);
