@@ -157,8 +157,7 @@ namespace UnityEngine
     /// <summary>
     /// Reads a prefab's plain text form. One statement a line; blank lines and lines starting with
     /// # are skipped:
-    ///   object PATH [inactive]   a GameObject; PATH is its name under its parents, "Root/Child"
-    ///   tag = VALUE | layer = N  the last object's tag or layer
+    ///   object PATH              a GameObject; PATH is its name under its parents, "Root/Child"
     ///   + TYPE                   adds the component TYPE (a class name) to the last object
     ///   FIELD = VALUE            sets a field of the last component: numbers, true/false, text,
     ///                            vectors and colours as numbers separated by spaces, a reference
@@ -182,10 +181,8 @@ namespace UnityEngine
                     if (line.Length == 0 || line.StartsWith("#")) continue;
                     if (line.StartsWith("object "))
                     {
-                        string[] words = line.Substring(7).Split(' ');
-                        string path = words[0];
+                        string path = line.Substring(7).Trim();
                         current = new GameObject(path.Split('/').Last());
-                        if (words.Contains("inactive")) current.active = false;
                         int slash = path.LastIndexOf('/');
                         if (slash > 0) current.transform.SetParent(byPath[path.Substring(0, slash)].transform, false);
                         byPath[path] = current;
@@ -193,13 +190,11 @@ namespace UnityEngine
                         component = null;
                     }
                     else if (line.StartsWith("+ "))
-                        component = current.AddComponent(Type.GetType(line.Substring(2).Trim()) ?? typeof(GameObject).Assembly.GetTypes().First(t => t.Name == line.Substring(2).Trim()));
+                        component = current.AddComponent(typeof(GameObject).Assembly.GetTypes().First(t => t.Name == line.Substring(2).Trim()));
                     else
                     {
                         string name = line.Substring(0, line.IndexOf('=')).Trim(), value = line.Substring(line.IndexOf('=') + 1).Trim();
-                        if (component == null && name == "tag") current.tag = value;
-                        else if (component == null && name == "layer") current.layer = int.Parse(value);
-                        else fields.Add((component, component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), value));
+                        fields.Add((component, component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), value));
                     }
                 }
                 foreach (var (c, field, value) in fields) field.SetValue(c, Parse(field.FieldType, value, byPath));
