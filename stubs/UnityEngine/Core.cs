@@ -279,14 +279,15 @@ namespace UnityEngine
         internal static bool loadingAsset;
         static bool composing;
 
-        /// <summary>Composes objects as a scene does: their Awake and OnEnable run once all are in place.</summary>
+        /// <summary>Composes objects as a scene does: the new objects' Awake and OnEnable run once all are in place.</summary>
         internal static void Build(Action compose)
         {
+            int existing = objects.Count;
             composing = true;
             try { compose(); }
             finally { composing = false; }
-            foreach (GameObject g in objects.ToList())
-                if (g.transform.parent == null) AwakeTree(g);
+            foreach (GameObject g in objects.Skip(existing).ToList())
+                foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList()) Wake(b);
         }
 
         public static void Frames(int count)
