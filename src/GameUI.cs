@@ -76,7 +76,7 @@ public class GameUI : MonoBehaviour {
         int minu = Mathf.FloorToInt(tim / 60F);
         int seco = Mathf.FloorToInt(tim % 60F);
         float fraction = tim * 1000f;
-        fraction = (fraction % 1000);
+        fraction = Mathf.FloorToInt(fraction % 1000);
         string dbText = string.Format("{0:00}:{1:00}:{2:000}", minu, seco, fraction);
 
         TimeMissionText.text = dbText;
@@ -488,7 +488,7 @@ public class GameUI : MonoBehaviour {
             int minu = Mathf.FloorToInt(timer / 60);
             int seco = Mathf.FloorToInt(timer % 60);
             float fraction = timer * 1000f;
-            fraction = (fraction % 1000);
+            fraction = Mathf.FloorToInt(fraction % 1000);
             Times.text = string.Format("{0:00}:{1:00}:{2:000}", minu, seco, fraction);
 
         }

@@ -222,7 +222,7 @@ GB.best_time = (timbest);
 
 float miliseconds = (Best.b * 1000f);
 
-miliseconds = miliseconds % 1000f;
+miliseconds = Mathf.FloorToInt(miliseconds % 1000f);
 
 BestText.text = string.Format ("{0:00}:{1:00}:{2:000}",
 

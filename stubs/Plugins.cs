@@ -1,7 +1,8 @@
 // Stand-ins for the asset-store plug-ins the scripts use, with the members they call and no more:
 // SFLight (2D light), Lean Touch (finger events), Appodeal (ads: shows nothing, logs the call),
-// RapidBlurEffect, ProCamera2D (components with enabled only), Anima2D's SpriteMeshAnimation,
-// AnyPortrait (one empty type so its using compiles) and the Standard Assets'
+// RapidBlurEffect (a component with enabled only), ProCamera2D (the camera follower: while enabled
+// it puts its camera's x and y on its target each LateUpdate, z, the zoom, staying), Anima2D's
+// SpriteMeshAnimation, AnyPortrait (one empty type so its using compiles) and the Standard Assets'
 // CrossPlatformInputManager (on-screen buttons).
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,15 @@ public class RapidBlurEffect : MonoBehaviour { }
 
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
-    public class ProCamera2D : MonoBehaviour { }
+    public class ProCamera2D : MonoBehaviour
+    {
+        /// <summary>What the camera follows, set by the scene.</summary>
+        public Transform target;
+        void LateUpdate()
+        {
+            if (target != null) transform.position = new Vector3(target.position.x, target.position.y, transform.position.z);
+        }
+    }
 }
 
 namespace Anima2D

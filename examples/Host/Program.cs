@@ -12,6 +12,10 @@ public static class Program
 {
     static GameObject Active(string name) => GameObject.Find(name);
 
+    /// <summary>An active object by name, or by a number the level shape with that id (Draw_my.all_object).</summary>
+    static GameObject Shape(string word) =>
+        !int.TryParse(word, out int id) ? Active(word) : Draw_my.all_object.TryGetValue(id, out RageSpline shape) && shape != null ? shape.gameObject : null;
+
     static T Control<T>(string name) where T : Component
     {
         T control = Active(name)?.GetComponent<T>();
@@ -20,6 +24,10 @@ public static class Program
     }
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+    /// <summary>Whether the command's own words failed (a missing word, a number that does not parse), not the game's code.</summary>
+    static bool CommandWords(Exception e) =>
+        new System.Diagnostics.StackTrace(e).GetFrames().Select(f => f.GetMethod()?.DeclaringType).First(t => t?.Assembly != typeof(object).Assembly) == typeof(Program);
 
     /// <summary>The physics engine's part: both objects get their trigger and collision messages ("Enter", "Stay" or "Exit").</summary>
     public static void Contact(GameObject a, GameObject b, string phase = "Enter")
@@ -88,7 +96,7 @@ public static class Program
                         }
                         break;
                     case "contact":
-                        GameObject a = Active(w[1]), b = Active(w[2]);
+                        GameObject a = Shape(w[1]), b = Shape(w[2]);
                         if (a == null || b == null) Console.WriteLine("no active object named " + (a == null ? w[1] : w[2]));
                         else Contact(a, b);
                         break;
@@ -103,7 +111,7 @@ public static class Program
                     default: Console.WriteLine("unknown command: " + w[0]); break;
                 }
             }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+            catch (Exception e) when ((e is IndexOutOfRangeException || e is FormatException) && CommandWords(e))
             {
                 Console.WriteLine("bad arguments: " + line);
             }

@@ -116,7 +116,8 @@ public static class Scenes
         camera.GetComponent<SelectPlayer>().Players = new[] { rider };
         camera.GetComponent<RapidBlurEffect>().enabled = false;
         SmoothFollow17 follow = Make<SmoothFollow17>("CameraRig", null);
-        follow.TargetCam = camera.transform;
+        follow.TargetCam = Make("CameraTarget").transform;
+        camera.GetComponent<ProCamera2D>().target = follow.TargetCam;
         follow.FollowCam = Make("FollowPoint").transform;
         follow.MaxDistanceX = 8;
         follow.MaxDistanceY = 4;

@@ -114,7 +114,8 @@ public class RiderTests : GameTest
         Play("The_begin");
         Time.timeScale = 1;
         Part("Player").transform.position = new Vector3(100, 0, 0);
-        PlayerLoop.Frame();
+        // The camera takes its target's place from the frame before.
+        PlayerLoop.Frames(2);
         Transform camera = Camera.main.transform;
         Assert.Equal(100 - 8f, camera.position.x, 3);
         Assert.Equal(-20f, camera.position.z);

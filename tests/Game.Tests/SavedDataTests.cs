@@ -31,9 +31,9 @@ public class SavedDataTests : GameTest
         level.SaveBest(80f);
         level.LoadBest();
         Assert.Equal("01:15:250", best.text);
-        level.SaveBest(70.5f);
+        level.SaveBest(70.9996f);
         level.LoadBest();
-        Assert.Equal("01:10:500", best.text);
+        Assert.Equal("01:10:999", best.text);
     }
 
     [Fact]

@@ -39,9 +39,10 @@ public class TriggerTests : GameTest
         PlayerTouches(2);
         Assert.Equal(("dynamic", 10f), (Shape(3).tag, Shape(3).GetComponent<Rigidbody2D>().mass));
         Assert.True(Shape(3).activeSelf);
-        Assert.Equal(new Vector3(30, 6, -20), Camera.main.transform.position);
         Assert.False(Camera.main.GetComponent<ProCamera2D>().enabled);
         Assert.False(Shape(2).activeSelf);
+        PlayerLoop.Frames(5);
+        Assert.Equal(new Vector3(30, 6, -20), Camera.main.transform.position);
     }
 
     [Fact]
@@ -51,6 +52,11 @@ public class TriggerTests : GameTest
         PlayerTouches(2);
         Assert.Equal(new Vector3(20, 5, -20), Camera.main.transform.position);
         Assert.True(Camera.main.GetComponent<ProCamera2D>().enabled);
+        PlayerLoop.Frames(5);
+        Vector3 rider = GameObject.Find("centr").transform.position, camera = Camera.main.transform.position;
+        Assert.InRange(camera.x - rider.x, -8, 8);
+        Assert.InRange(camera.y - rider.y, -4, 4);
+        Assert.Equal(-20f, camera.z);
     }
 
     [Fact]
