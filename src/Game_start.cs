@@ -356,7 +356,7 @@ if (string.IsNullOrEmpty(SaveJSON.light)) {
 
 } else {
 
-GB.Light = (float.Parse(SaveJSON.light));
+GB.Light = (float.Parse(SaveJSON.light, System.Globalization.CultureInfo.InvariantCulture));
 
 }
 
@@ -456,7 +456,7 @@ print("DEL H");
 
 HingeJoint2D corHingeJoint = boxColliderObj.GetComponent<HingeJoint2D>();
 
-Destroy(corHingeJoint);
+DestroyImmediate(corHingeJoint);
 
 Rigidbody2D corRevoluteJoint2D = boxColliderObj.GetComponent<Rigidbody2D>();
 
@@ -468,7 +468,7 @@ print("DEL R");
 
 corRigidbody2D.isKinematic = true;
 
-Destroy(corRigidbody2D);
+DestroyImmediate(corRigidbody2D);
 
 }
 

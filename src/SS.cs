@@ -22,7 +22,7 @@ public class SS : MonoBehaviour {
             milliSec %= 1000;
             text_obj_mm.text = minutes.ToString();
             text_obj_ss.text = seconds.ToString();
-            text_obj_ms.text = milliSec.ToString();
+            text_obj_ms.text = Mathf.FloorToInt(milliSec).ToString("000");
         }
     }
 
@@ -34,7 +34,7 @@ public class SS : MonoBehaviour {
 
         int mm = int.Parse(text_obj_mm.text) * 60;
         int ss= int.Parse(text_obj_ss.text) ;
-        float ms = float.Parse("0." + text_obj_ms.text);
+        float ms = float.Parse("0." + text_obj_ms.text, System.Globalization.CultureInfo.InvariantCulture);
         float sss = mm+ss+ms;
         print("SAVE TIME " + sss);
 

@@ -78,7 +78,7 @@ public class SliderTrigger : MonoBehaviour
 		INVERT_camera.onClick.AddListener(invertF);
 		SET_camera.onClick.AddListener(SetCamF);
 		ACTIVATE_camera.onValueChanged.AddListener(delegate {
-			ValueChangeCheck( );});
+			ACTIVATE.value = ACTIVATE_camera.value; ValueChangeCheck( );});
 		text_r = MASS.transform.GetComponentsInChildren<Text> (true);
 		text_r [0].text = System.Convert.ToString ((MASS.value).ToString ("#0"));
 		text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
@@ -250,11 +250,8 @@ public class SliderTrigger : MonoBehaviour
 		load = false;
 	}
 
-	/// <summary>
-	/// These toggle handlers skip the load check, so filling the controls writes the same value
-	/// back to every selected shape.
-	/// </summary>
 	public void ValueChangeDelete(){
+		if (load) return;
 		foreach (RageSpline a in Draw_my.object_sel) {
 			if (DELETE.isOn) {
 				a.tr_del = 1;
@@ -266,6 +263,7 @@ public class SliderTrigger : MonoBehaviour
 	}
 
 	public void ValueChangeHide(){
+		if (load) return;
 		foreach (RageSpline a in Draw_my.object_sel) {
 			if (HIDETRIGGER.isOn) {
 				a.tr_hide = 1;
@@ -277,6 +275,7 @@ public class SliderTrigger : MonoBehaviour
 	}
 
 	public void ValueChangeFollow(){
+		if (load) return;
 		foreach (RageSpline a in Draw_my.object_sel) {
 			if (FOLLOW.isOn) {
 				a.tr_follow = 1; 
@@ -308,9 +307,9 @@ public class SliderTrigger : MonoBehaviour
 					}
 				}
 			}
-			// One-shape case: t1 fills o1 if it is free, otherwise o2. If t1 is -1 (only the
-			// switch is selected), the all_object[t1] lookups below go out of range.
-			if ((t1 == -1 || t2 == -1) && new_tr) {
+			// One-shape case: t1 fills o1 if it is free, otherwise o2. With no shape but switches
+			// selected, nothing is joined.
+			if (t1 != -1 && t2 == -1 && new_tr) {
 				Vector3 b1 = new Vector3 (switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
 				Vector3 b2 = new Vector3 (switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
 				if (switchObj.o1 == 0) {
@@ -341,10 +340,12 @@ public class SliderTrigger : MonoBehaviour
 				line [1].endColor = switchObj.fillColor1;
 			}
 			print ("sss " + t1 + " fsdf " + t2);
-			// Two-shape case: replaces both ends and registers the switch on both shapes. Earlier
-			// ends are not removed from their shapes' SwSpine lists.
+			// Two-shape case: replaces both ends and registers the switch on both shapes, after
+			// removing it from the earlier ends' SwSpine lists.
 			if (new_tr && t1 != -1 && t2 != -1) {
 				print ("new tr joint");
+				if (switchObj.o1 != 0) Draw_my.all_object [switchObj.o1].SwSpine.Remove (switchObj);
+				if (switchObj.o2 != 0) Draw_my.all_object [switchObj.o2].SwSpine.Remove (switchObj);
 				switchObj.o1 = t1;
 				switchObj.o2 = t2;
 				Draw_my.all_object [t1].SwSpine.Add (switchObj);
@@ -416,6 +417,8 @@ public class SliderTrigger : MonoBehaviour
 		if (t2 != -1 && (switchObj.o2 == t2 || switchObj.o1 == t2)) {
 			if (switchObj.o1 == t1 || switchObj.o1 == t2) switchObj.o1 = 0;
 			if (switchObj.o2 == t1 || switchObj.o2 == t2) switchObj.o2 = 0;
+			Draw_my.all_object [t1].SwSpine.Remove (switchObj);
+			Draw_my.all_object [t2].SwSpine.Remove (switchObj);
 			LineRenderer[] line = switchObj.GetComponentsInChildren<LineRenderer> ();
 			line [1].SetPosition (0, switchObj.transform.position);
 			line [1].SetPosition (1, switchObj.transform.position);
@@ -424,10 +427,6 @@ public class SliderTrigger : MonoBehaviour
 		print ("HHHH " + switchObj.o1 + "ewe" + switchObj.o2);
 	}
 
-	/// <summary>
-	/// Stores ACTIVATE, MASS, ROTATE and OBJECT only; BOUNCE, COLLISION, SMOOTH and ACTIVATE_camera
-	/// refresh labels but are not written to the shapes.
-	/// </summary>
 	public void ValueChangeCheck(){
 		if (Draw_my.object_sel.Count > 0 && !load) {
 			foreach (RageSpline a in Draw_my.object_sel) {
@@ -435,6 +434,9 @@ public class SliderTrigger : MonoBehaviour
 				a.tr_mass = (int)MASS.value;
 				a.tr_rot = (int)ROTATE.value;
 				a.tr_del = (int)OBJECT.value;
+				a.bounce = (int)BOUNCE.value;
+				a.coll = (int)COLLISION.value;
+				a.VertexDensity = (int)SMOOTH.value;
 			}
 		}
 

@@ -49,7 +49,7 @@ public class StartGame : MonoBehaviour {
            string path = Application.persistentDataPath + "/levels" + "/track17";
             File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
 
-            Texture2D tex2= Resources.Load("track17") as Texture2D;
+            Texture2D tex2= Resources.Load<Texture2D>("track17");
 
             File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17.jpg", tex2.EncodeToJPG());
         }
@@ -90,7 +90,7 @@ public class StartGame : MonoBehaviour {
                 string path = Application.persistentDataPath + "/levels" + "/track17";
                 File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
 
-                Texture2D tex2 = Resources.Load("track17") as Texture2D;
+                Texture2D tex2 = Resources.Load<Texture2D>("track17");
 
                 File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17.jpg", tex2.EncodeToJPG());
             }

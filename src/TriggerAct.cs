@@ -114,6 +114,11 @@ private RageSpline trRot;
 
         foreach (RageSpline trg in target_obj)
         {
+           if (tr_rot[nn] == 0)
+            {
+                nn++;
+                continue;
+            }
            if (trg.gameObject.GetComponentsInChildren<Transform>().Length == 1)
             {
 

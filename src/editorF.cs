@@ -182,6 +182,8 @@ public class editorF{
             GB.OrderSpecial = GB.OrderSpecial + 1;
         }
         if (editor == false){
+            // A switch without an object action (camera only) takes a zero one.
+            if(o.Count == 0) o = new List<objects_trigger>{ new objects_trigger() };
             // In play the o1 object becomes the trigger and o2 is its target. A disabled collider
             // is turned on as a trigger, so the object reacts to contact without blocking
             // anything.

@@ -21,10 +21,11 @@ public class EditorTests : GameTest
     [Fact]
     public void MissionTimeFieldsShowFormatClampAndSendTheTime()
     {
-        GB.mission_time = 75.25f;
+        GB.mission_time = 75.0123f;
         Open("editor");
-        Assert.Equal(("1", "15", "250"), (Find<InputField>("mm").text, Find<InputField>("ss").text, Find<InputField>("ms").text));
-        Type("mm", "2");
+        Assert.Equal(("1", "15", "012"), (Find<InputField>("mm").text, Find<InputField>("ss").text, Find<InputField>("ms").text));
+        CommaDecimals(() => Type("mm", "2"));
+        Assert.Equal(135.012f, GB.mission_time, 3);
         Type("ss", "75");
         PlayerLoop.Frame();
         Type("ms", "5");
@@ -52,13 +53,26 @@ public class EditorTests : GameTest
         Assert.Null(GameObject.Find("SelectTriggerJoint"));
 
         Find<Slider>("ROTATE").value = 3;
+        Find<Slider>("BOUNCE").value = 7;
+        Find<Slider>("ACTIVATE_camera").value = 1;
         Find<Toggle>("FOLLOW").isOn = false;
-        Assert.Equal((3, 0, 5), (sw.tr_rot, sw.tr_follow, sw.tr_mass));
+        Assert.Equal((3, 7, 1, 0, 5), (sw.tr_rot, sw.bounce, sw.tr_activate, sw.tr_follow, sw.tr_mass));
 
         Select(0);
         Assert.Empty(Draw_my.object_sel);
         Assert.Null(GameObject.Find("SelectTrigger"));
         Assert.Null(GameObject.Find("SelectTriggerCamera"));
+    }
+
+    [Fact]
+    public void FillingThePanelsFromASelectionChangesNoShape()
+    {
+        Open("editor");
+        RageSpline light = Draw_my.all_object[1], sw = Draw_my.all_object[3];
+        sw.tr_del = 2;
+        Select(1);
+        Select(3);
+        Assert.Equal((2, 0), (sw.tr_del, light.tr_follow));
     }
 
     [Fact]
@@ -100,6 +114,20 @@ public class EditorTests : GameTest
         Assert.True(Find<Toggle>("Joint").isOn);
         Find<Toggle>("Joint").isOn = false;
         Assert.Equal((0, 0), (sw.o1, sw.o2));
+        Assert.DoesNotContain(sw, Draw_my.all_object[1].SwSpine);
+    }
+
+    [Fact]
+    public void JointWithOnlySwitchesSelectedJoinsNothing()
+    {
+        Open("editor");
+        editorF.CreateSwitch(8, 4, 0, Color.green, 0, 0, 0, 0, 0, new List<objects_trigger>(), new List<camera_trigger>(), GameObject.Find("Special").transform, true, 0);
+        RageSpline second = GB.Rage;
+        Draw_my.all_object.Add(second.id = 4, second);
+        Select(3);
+        Select(4);
+        Find<Toggle>("Joint").isOn = true;
+        Assert.Equal((0, 0), (second.o1, second.o2));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 using System.Reflection;
@@ -95,6 +96,17 @@ public abstract class GameTest : IDisposable
         try { action(); }
         finally { Console.SetOut(console); }
         return log.ToString();
+    }
+
+    /// <summary>Runs the action as on a device whose culture writes decimals with a comma.</summary>
+    protected static void CommaDecimals(Action action)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try { action(); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();

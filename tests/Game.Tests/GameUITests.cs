@@ -106,6 +106,12 @@ public class GameUITests : GameTest
         Assert.Equal(new Vector3(12, 2, 0), box.transform.position);
         Assert.Equal(Vector2.zero, box.GetComponent<Rigidbody2D>().velocity);
         Assert.Equal(0f, Time.timeScale);
+
+        // A switch's target is marked for reload: its body is made anew.
+        box.reload = true;
+        UI.Restart();
+        PlayerLoop.Frames(2);
+        Assert.Equal(5f, box.GetComponent<Rigidbody2D>().mass);
     }
 
     [Fact]

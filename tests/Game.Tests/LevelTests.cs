@@ -13,7 +13,7 @@ public class LevelTests : GameTest
     [Fact]
     public void CampaignLevelBuildsItsShapesAndSceneSettings()
     {
-        Play("The_begin");
+        CommaDecimals(() => Play("The_begin"));
         Assert.Equal(new[] { "p", "l", "t" }, Shapes.Select(s => s.name));
         RageSpline ground = Shapes[0], line = Shapes[1];
         PolygonCollider2D collider = ground.GetComponent<PolygonCollider2D>();

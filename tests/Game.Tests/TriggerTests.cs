@@ -73,6 +73,19 @@ public class TriggerTests : GameTest
     }
 
     [Fact]
+    public void CameraOnlySwitchJoinsTheObjectsActionsAndOnlyRotatingTargetsSpin()
+    {
+        Play("Seclab_5");
+        editorF.CreateSwitch(16, 3, 0, Color.white, 0, 2, 1, 0, 0, new List<objects_trigger>(),
+            new List<camera_trigger> { new camera_trigger { v = new Vector3(30, 6, -20) } }, GameObject.Find("Special").transform, false, 0);
+        Assert.Equal(new[] { 1, 0 }, Shape(2).GetComponent<TriggerAct>().tr_rot);
+        Time.timeScale = 1;
+        PlayerLoop.Frames(12);
+        Assert.True(Shape(2).GetComponent<HingeJoint2D>());
+        Assert.False(Shape(1).GetComponent<HingeJoint2D>() || Shape(1).GetComponent<Rigidbody2D>());
+    }
+
+    [Fact]
     public void ObjectsSwitchDeletesItsTargetAndEndsWhenTheLastContactLeaves()
     {
         GameObject switchShape = new GameObject("p"), target = new GameObject("b"), box = new GameObject("box") { tag = "dynamic" };
