@@ -472,7 +472,7 @@ DestroyImmediate(corRigidbody2D);
 
 }
 
-boxColliderObj.transform.position = new Vector3(obj_load[n].p.x,obj_load[n].p.y, obj_load[n].p.z);
+boxColliderObj.transform.position = obj_load[n].p;
 
 boxColliderObj.transform.eulerAngles = new Vector3(0,0,0);
 
@@ -531,7 +531,7 @@ if (obj_load[n].m >0) {
 
 boxColliderObj = Obj.gameObject;
 
-boxColliderObj.transform.position = new Vector3(obj_load[n].p.x,obj_load[n].p.y, obj_load[n].p.z);
+boxColliderObj.transform.position = obj_load[n].p;
 
 boxColliderObj.transform.rotation = Quaternion.AngleAxis(obj_load[n].r, Vector3.forward);
 
@@ -777,7 +777,7 @@ boxColliderObj.name = obj_load[n].t;
 
 boxColliderObj.tag = "drag";
 
-boxColliderObj.transform.position = new Vector3(obj_load[n].p.x,obj_load[n].p.y, obj_load[n].p.z);
+boxColliderObj.transform.position = obj_load[n].p;
 
 boxColliderObj.transform.rotation = Quaternion.AngleAxis(obj_load[n].r, Vector3.forward);
 

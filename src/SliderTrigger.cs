@@ -80,21 +80,21 @@ public class SliderTrigger : MonoBehaviour
 		ACTIVATE_camera.onValueChanged.AddListener(delegate {
 			ACTIVATE.value = ACTIVATE_camera.value; ValueChangeCheck( );});
 		text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-		text_r [0].text = System.Convert.ToString ((MASS.value).ToString ("#0"));
+		text_r [0].text = MASS.value.ToString ("#0");
 		text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
-		text_ACTIVATE [0].text = System.Convert.ToString ((ACTIVATE.value).ToString ("#0"));
+		text_ACTIVATE [0].text = ACTIVATE.value.ToString ("#0");
 		text_OBJECT = OBJECT.transform.GetComponentsInChildren<Text> (true);
-		text_OBJECT [0].text = System.Convert.ToString ((OBJECT.value).ToString ("#0"));
+		text_OBJECT [0].text = OBJECT.value.ToString ("#0");
 		text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-		text_b [0].text = System.Convert.ToString ((BOUNCE.value).ToString ("#0"));
+		text_b [0].text = BOUNCE.value.ToString ("#0");
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
-		text_SMOOTH [0].text = System.Convert.ToString ((SMOOTH.value).ToString ("#0"));
+		text_SMOOTH [0].text = SMOOTH.value.ToString ("#0");
 		text_ROTATE = ROTATE.transform.GetComponentsInChildren<Text> (true);
-		text_ROTATE [0].text = System.Convert.ToString ((ROTATE.value).ToString ("#0"));
+		text_ROTATE [0].text = ROTATE.value.ToString ("#0");
 		text_COLLISION = COLLISION.transform.GetComponentsInChildren<Text> (true);
-		text_COLLISION [0].text = System.Convert.ToString ((COLLISION.value).ToString ("#0"));
+		text_COLLISION [0].text = COLLISION.value.ToString ("#0");
 				text_ACTIVATE_camera = ACTIVATE_camera.transform.GetComponentsInChildren<Text> (true);
-				text_ACTIVATE_camera [0].text = System.Convert.ToString ((ACTIVATE_camera.value).ToString ("#0"));
+				text_ACTIVATE_camera [0].text = ACTIVATE_camera.value.ToString ("#0");
 
 	}
 
@@ -310,8 +310,8 @@ public class SliderTrigger : MonoBehaviour
 			// One-shape case: t1 fills o1 if it is free, otherwise o2. With no shape but switches
 			// selected, nothing is joined.
 			if (t1 != -1 && t2 == -1 && new_tr) {
-				Vector3 b1 = new Vector3 (switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
-				Vector3 b2 = new Vector3 (switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
+				Vector3 b1 = switchObj.transform.position;
+				Vector3 b2 = switchObj.transform.position;
 				if (switchObj.o1 == 0) {
 					switchObj.o1 = t1;
 					b1 = Draw_my.all_object [t1].transform.position;
@@ -441,12 +441,12 @@ public class SliderTrigger : MonoBehaviour
 		}
 
 		text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-		text_r [0].text = System.Convert.ToString ((MASS.value).ToString ("#0"));
+		text_r [0].text = MASS.value.ToString ("#0");
 		if ((int)MASS.value == 0) {
 			text_r [0].text = "Static";
 		}
 		text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
-		text_ACTIVATE [0].text = System.Convert.ToString ((ACTIVATE.value).ToString ("#0"));
+		text_ACTIVATE [0].text = ACTIVATE.value.ToString ("#0");
 		if ((int)ACTIVATE.value == 0) {
 			text_ACTIVATE [0].text = "Player";
 		} else if ((int)ACTIVATE.value == 1) {
@@ -457,7 +457,7 @@ public class SliderTrigger : MonoBehaviour
 			text_ACTIVATE [0].text = "Always";
 		}
 		text_ACTIVATE_camera = ACTIVATE_camera.transform.GetComponentsInChildren<Text> (true);
-		text_ACTIVATE_camera [0].text = System.Convert.ToString ((ACTIVATE_camera.value).ToString ("#0"));
+		text_ACTIVATE_camera [0].text = ACTIVATE_camera.value.ToString ("#0");
 		if ((int)ACTIVATE_camera.value == 0) {
 			text_ACTIVATE_camera [0].text = "Player";
 		} else if ((int)ACTIVATE_camera.value == 1) {
@@ -468,7 +468,7 @@ public class SliderTrigger : MonoBehaviour
 			text_ACTIVATE_camera [0].text = "Always";
 		}
 		text_OBJECT = OBJECT.transform.GetComponentsInChildren<Text> (true);
-		text_OBJECT [0].text = System.Convert.ToString ((OBJECT.value).ToString ("#0"));
+		text_OBJECT [0].text = OBJECT.value.ToString ("#0");
 		if ((int)OBJECT.value == 0) {
 			text_OBJECT [0].text = "Nothing";
 		} else if ((int)OBJECT.value == 1) {
@@ -477,13 +477,13 @@ public class SliderTrigger : MonoBehaviour
 			text_OBJECT [0].text = "Delete Object";
 		}
 		text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-		text_b [0].text = System.Convert.ToString ((BOUNCE.value).ToString ("#0"));
+		text_b [0].text = BOUNCE.value.ToString ("#0");
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
-		text_SMOOTH [0].text = System.Convert.ToString ((SMOOTH.value).ToString ("#0"));
+		text_SMOOTH [0].text = SMOOTH.value.ToString ("#0");
 		text_ROTATE = ROTATE.transform.GetComponentsInChildren<Text> (true);
-		text_ROTATE [0].text = System.Convert.ToString ((ROTATE.value).ToString ("#0"));
+		text_ROTATE [0].text = ROTATE.value.ToString ("#0");
 		text_COLLISION = COLLISION.transform.GetComponentsInChildren<Text> (true);
-		text_COLLISION [0].text = System.Convert.ToString ((COLLISION.value).ToString ("#0"));
+		text_COLLISION [0].text = COLLISION.value.ToString ("#0");
 
 	}
 	void Update(){

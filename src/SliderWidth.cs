@@ -16,7 +16,7 @@ public class SliderWidth : MonoBehaviour {
 		WIDTH.onValueChanged.AddListener(delegate {
 			ValueChangeWIDTH();});
 		text_WIDTH = WIDTH.transform.GetComponentsInChildren<Text> (true);
-		text_WIDTH [0].text = System.Convert.ToString ((WIDTH.value).ToString ("#0"));
+		text_WIDTH [0].text = WIDTH.value.ToString ("#0");
 
 	}
 
@@ -49,7 +49,7 @@ public class SliderWidth : MonoBehaviour {
 			Draw_my.object_sel [Draw_my.object_sel.Count - 1].RefreshMeshInEditor (true, true, false);
 		}
 		text_WIDTH = WIDTH.transform.GetComponentsInChildren<Text> (true);
-		text_WIDTH [0].text = System.Convert.ToString ((WIDTH.value).ToString ("#0"));
+		text_WIDTH [0].text = WIDTH.value.ToString ("#0");
 	
 	}
 	void Update () {	

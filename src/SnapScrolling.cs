@@ -119,7 +119,7 @@ using System.Text.RegularExpressions;
  
         print("Start LOAD");
        
-        Invoke("TimerDelay", (float)0.3);
+        Invoke("TimerDelay", 0.3f);
     }
 
     public void TimerDelay()

@@ -71,12 +71,12 @@ public class StartGame : MonoBehaviour {
             GB.res_w = Screen.currentResolution.width;
             GB.res_h = Screen.currentResolution.height;
 
-            base.SendMessage("LoadBloodB");
-            base.SendMessage("LoadSoundsB");
-            base.SendMessage("LoadMusicB");
+            SendMessage("LoadBloodB");
+            SendMessage("LoadSoundsB");
+            SendMessage("LoadMusicB");
             if (!string.IsNullOrEmpty(GB.Login))
             {
-                base.SendMessage("LoginStart");
+                SendMessage("LoginStart");
             }
 
 

@@ -131,7 +131,7 @@ private RageSpline trRot;
                 }
 
                 GameObject car2 = (GameObject)Resources.Load("Sprites/EmptyRot", typeof(GameObject));
-                GameObject quad = Instantiate(car2, new Vector3(0, 0, 0), car2.transform.localRotation) as GameObject;
+                GameObject quad = Instantiate(car2, new Vector3(0, 0, 0), car2.transform.localRotation);
 
 
                 if (tr_mass[nn] == 0)
