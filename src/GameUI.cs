@@ -77,9 +77,7 @@ public class GameUI : MonoBehaviour {
         int seco = Mathf.FloorToInt(tim % 60F);
         float fraction = tim * 1000f;
         fraction = Mathf.FloorToInt(fraction % 1000);
-        string dbText = string.Format("{0:00}:{1:00}:{2:000}", minu, seco, fraction);
-
-        TimeMissionText.text = dbText;
+        TimeMissionText.text = string.Format("{0:00}:{1:00}:{2:000}", minu, seco, fraction);
         MissionMenu.SetActive(true);
         print("grgr " + tim + "lll " + GB.best_time);
         // The tick is set only when a best time exists (non-zero) and is at or under the given
@@ -274,7 +272,7 @@ public class GameUI : MonoBehaviour {
 
             GameObject loading = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
 
-            GameObject scene_loading = Instantiate(loading, loading.transform.position, loading.transform.rotation);
+            Instantiate(loading, loading.transform.position, loading.transform.rotation);
     }
     void Delete(){
         // ExitReset runs before the question is asked, so time is unfrozen and the zoom saved
@@ -445,7 +443,6 @@ public class GameUI : MonoBehaviour {
     bool stop = false;
     // Update is called once per frame
     void Update () {
-        bool go = true;
         // stop latches once two or more fingers touch and clears only when all are lifted, so the
         // end of a pinch is not read as a swipe.
         if (Input.touches.Length > 1) {
@@ -454,7 +451,7 @@ public class GameUI : MonoBehaviour {
         if (Input.touches.Length == 0) {
             stop = false;
         }
-        if (Input.touches.Length == 1 && !stop && ZoomOn == go) {
+        if (Input.touches.Length == 1 && !stop && ZoomOn) {
             t = Input.touches[0];
             switch (t.phase) {
                 case TouchPhase.Began:

@@ -458,11 +458,9 @@ HingeJoint2D corHingeJoint = boxColliderObj.GetComponent<HingeJoint2D>();
 
 DestroyImmediate(corHingeJoint);
 
-Rigidbody2D corRevoluteJoint2D = boxColliderObj.GetComponent<Rigidbody2D>();
+corRigidbody2D.isKinematic = true;
 
-corRevoluteJoint2D.isKinematic = true;
-
-Destroy(corRevoluteJoint2D);
+Destroy(corRigidbody2D);
 
 print("DEL R");
 
@@ -607,8 +605,6 @@ n++;
 
 RageSpline[] LevelObjs2 = GameObject.Find("Special").GetComponentsInChildren<RageSpline>(true);
 
-int m = 0;
-
 foreach (RageSpline Obj in LevelObjs2) {
 
 boxColliderObj = Obj.gameObject;
@@ -633,8 +629,6 @@ if (Obj.gameObject.name == "w") {
 Obj.gameObject.SetActive(false);
 
 }
-
-m++;
 
 }
 

@@ -34,7 +34,7 @@ public class SliderWidth : MonoBehaviour {
 	public void LoadChangeWidth(){
 		load = true;
 		foreach (RageSpline a in Draw_my.object_sel) {
-			WIDTH.value = a.OutlineWidth*20;;
+			WIDTH.value = a.OutlineWidth*20;
 		}
 		load = false;
 	

@@ -44,8 +44,7 @@ public class SmoothFollow17 : MonoBehaviour {
 
 		// Subtracting the offset also subtracts its z, so the follow point's z moves toward
 		// target.z - CameraOffset.z.
-		Vector3 tmpv = Vector3.SmoothDamp(FollowCam.transform.position, target.position - CameraOffset, ref _smoothDampVelocityTohk, smoothDampTimeFollowCam);
-		FollowCam.transform.position = tmpv;
+		FollowCam.transform.position = Vector3.SmoothDamp(FollowCam.transform.position, target.position - CameraOffset, ref _smoothDampVelocityTohk, smoothDampTimeFollowCam);
 		Vector3 tmpv2 = Vector3.SmoothDamp(transform.position, FollowCam.position, ref _smoothDampVelocity, smoothDampTime);
 		transform.position = tmpv2;
 		// Mirrors the damped position about the follow point; used for an axis only when its
@@ -85,6 +84,6 @@ public class SmoothFollow17 : MonoBehaviour {
 			posX = target.position.x - MaxDistanceX;
 		}
 		//	 перемещение камеры .
-		TargetCam.transform.position  = new Vector3(posX,posY,TargetCam.transform.position.z);;
+		TargetCam.transform.position  = new Vector3(posX,posY,TargetCam.transform.position.z);
 	}
 }

@@ -73,9 +73,7 @@ using System.Text.RegularExpressions;
                 Text[] text = instPans[i].transform.GetComponentsInChildren<Text>();
         
                
-                string text1 = Regex.Replace(level_list[i], "_", " ");
- 
-                text[0].text = text1;
+                text[0].text = Regex.Replace(level_list[i], "_", " ");
                 
                 string name_old = level_list[i];
                 int sav_count = i;
@@ -145,7 +143,6 @@ using System.Text.RegularExpressions;
     private void FixedUpdate()
         {
         
-        bool cx = true;    
           if (LevelAdd == true)
           {
                 
@@ -165,7 +162,7 @@ using System.Text.RegularExpressions;
                         nearestPos = _distance;
                     }
 
-                    if (ButtonTap == cx & !isScrolling)
+                    if (ButtonTap & !isScrolling)
                     {
                          nearestPos = _distance;
                       }

@@ -46,7 +46,6 @@ public class StartGame : MonoBehaviour {
             File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
 
             byte[] textBytes = Resources.Load<TextAsset>("track17").bytes;
-           string path = Application.persistentDataPath + "/levels" + "/track17";
             File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
 
             Texture2D tex2= Resources.Load<Texture2D>("track17");
@@ -87,7 +86,6 @@ public class StartGame : MonoBehaviour {
                 File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
 
                 byte[] textBytes = Resources.Load<TextAsset>("track17").bytes;
-                string path = Application.persistentDataPath + "/levels" + "/track17";
                 File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
 
                 Texture2D tex2 = Resources.Load<Texture2D>("track17");

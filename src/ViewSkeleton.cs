@@ -46,8 +46,7 @@ public class ViewSkeleton : MonoBehaviour {
         print("-----------------------" + rootNode.name);
         //устанавливает позицию, размер
         rootNode.transform.localScale = new Vector3(5.263158f, 5.263158f, 1);
-        Quaternion quatern = Quaternion.Euler(0, 180, 0);
-        rootNode.transform.localRotation = quatern;
+        rootNode.transform.localRotation = Quaternion.Euler(0, 180, 0);
         rootNode.transform.localPosition = new Vector3(-1.41f, 7.21f, 0);
 
 

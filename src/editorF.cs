@@ -59,14 +59,12 @@ public class editorF{
         if(tip == 0){
             GB.Rage.gameObject.GetComponent<SFLight>().cookieTexture = (Texture2D)Resources.Load("Sprites/Point");
             GB.Rage.gameObject.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
-            Texture tempTexture = Resources.Load("Sprites/editor/Button_light", typeof(Texture)) as Texture;
-            GB.Rage.gameObject.GetComponent<MeshRenderer>().material.mainTexture = tempTexture;
+            GB.Rage.gameObject.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("Sprites/editor/Button_light", typeof(Texture)) as Texture;
         }
         else{
             GB.Rage.gameObject.GetComponent<SFLight>().cookieTexture = (Texture2D)Resources.Load("Sprites/Spot");
             GB.Rage.gameObject.GetComponent<RectTransform>().pivot = new Vector2(0, 0.5f);
-            Texture tempTexture = Resources.Load("Sprites/editor/Button_spot", typeof(Texture)) as Texture;
-            GB.Rage.gameObject.GetComponent<MeshRenderer>().material.mainTexture = tempTexture;
+            GB.Rage.gameObject.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("Sprites/editor/Button_spot", typeof(Texture)) as Texture;
         }
         GB.Rage.RefreshMeshInEditor(true, true, false);
         GB.OrderSpecial = GB.OrderSpecial + 1;
@@ -170,8 +168,7 @@ public class editorF{
                 // changes only this switch and not every renderer that shares the prefab material.
                 rend.material = new Material(rend.material);
                 rend.material.name = "Mat cam";
-                Texture tempTexture = Resources.Load("Sprites/editor/switch_cam", typeof(Texture)) as Texture;
-                rend.material.mainTexture = tempTexture;
+                rend.material.mainTexture = Resources.Load("Sprites/editor/switch_cam", typeof(Texture)) as Texture;
                 GB.Rage.tr_cam_pos = m[0].v;
                 GB.Rage.tr_follow = m[0].f;
             }

@@ -207,8 +207,6 @@ public class hel_contr : MonoBehaviour {
     private float torm_rot;
 
     void Update() {
-        // This is only ever true. Comparisons against bl are plain checks for true.
-        bool bl = true;
         //For Hel Control
         if (join.upal) {
             hand_r.GetComponent<SpriteMeshAnimation>().frame = 0;
@@ -299,7 +297,7 @@ public class hel_contr : MonoBehaviour {
         // the charge times 1000 upward (30000 at the cap); a charge of 10 or less makes no jump.
         // About 1 frame of holding takes it past 10 (8 + 3.7 = 11.7), and releasing in the air
         // drops the charge without resetting it.
-        if (Jump_key == false & join.upal == false & jump_beg == bl & GB.dead == false) {
+        if (Jump_key == false & join.upal == false & jump_beg & GB.dead == false) {
             if (coliss_jump.isGrounded | coliss_jump_zad.isGrounded_zad)
             {
                 if (sila_jmp > 30)
@@ -399,7 +397,7 @@ public class hel_contr : MonoBehaviour {
             }
         }
         //Move_Center
-        if (Left_key & join.upal == bl & FinishCollision.fin == false & GB.dead == false) {
+        if (Left_key & join.upal & FinishCollision.fin == false & GB.dead == false) {
             // JointAngleLimits2D is a struct, so the edited copy only takes effect when written
             // back to the hinge.
             JointAngleLimits2D tors = tors_a.GetComponent<HingeJoint2D>().limits;
@@ -426,7 +424,7 @@ public class hel_contr : MonoBehaviour {
                 }
             }
             tors_a.GetComponent<HingeJoint2D>().limits = tors;
-            if (leg_ra.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_ra.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_r_a"]) {
                     j["leg_r_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
                     j["leg_r_a"].enabled = true;
@@ -436,7 +434,7 @@ public class hel_contr : MonoBehaviour {
                     j["leg_r_b"].enabled = true;
                 }
             }
-            if (leg_la.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_la.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_l_a"]) {
                     j["leg_l_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
                     j["leg_l_a"].enabled = true;
@@ -447,7 +445,7 @@ public class hel_contr : MonoBehaviour {
                 }
             }
         }
-        if (Right_key & join.upal == bl & FinishCollision.fin == false & GB.dead == false) {
+        if (Right_key & join.upal & FinishCollision.fin == false & GB.dead == false) {
             if (arm_ra.GetComponent<HingeJoint2D>().enabled) {
                 if (j["arm_r_a"]) {
                     j["arm_r_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
@@ -476,7 +474,7 @@ public class hel_contr : MonoBehaviour {
                     j["arm_l_c"].enabled = true;
                 }
             }
-            if (leg_ra.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_ra.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_r_a"]) {
                     j["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
                     j["leg_r_a"].enabled = true;
@@ -486,7 +484,7 @@ public class hel_contr : MonoBehaviour {
                     j["leg_r_b"].enabled = true;
                 }
             }
-            if (leg_la.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_la.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_l_a"]) {
                     j["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
                     j["leg_l_a"].enabled = true;
@@ -497,7 +495,7 @@ public class hel_contr : MonoBehaviour {
                 }
             }
         }
-        if (Up_key & join.upal == bl & GB.dead == false) {
+        if (Up_key & join.upal & GB.dead == false) {
             if (arm_ra.GetComponent<HingeJoint2D>().enabled) {
                 if (j["arm_r_a"]) {
                     j["arm_r_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
@@ -518,7 +516,7 @@ public class hel_contr : MonoBehaviour {
                     j["arm_l_b"].enabled = true;
                 }
             }
-            if (leg_ra.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_ra.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_r_a"]) {
                     j["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
                     j["leg_r_a"].enabled = true;
@@ -528,7 +526,7 @@ public class hel_contr : MonoBehaviour {
                     j["leg_r_b"].enabled = true;
                 }
             }
-            if (leg_la.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_la.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_l_a"]) {
                     j["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
                     j["leg_l_a"].enabled = true;
@@ -539,7 +537,7 @@ public class hel_contr : MonoBehaviour {
                 }
             }
         }
-        if (Down_key & join.upal == bl & GB.dead == false) {
+        if (Down_key & join.upal & GB.dead == false) {
             if (arm_ra.GetComponent<HingeJoint2D>().enabled) {
                 if (j["arm_r_a"]) {
                     j["arm_r_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
@@ -560,7 +558,7 @@ public class hel_contr : MonoBehaviour {
                     j["arm_l_b"].enabled = true;
                 }
             }
-            if (leg_ra.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_ra.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_r_a"]) {
                     j["leg_r_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
                     j["leg_r_a"].enabled = true;
@@ -570,7 +568,7 @@ public class hel_contr : MonoBehaviour {
                     j["leg_r_b"].enabled = true;
                 }
             }
-            if (leg_la.GetComponent<HingeJoint2D>().enabled == bl & tors_a.GetComponent<HingeJoint2D>().enabled == bl) {
+            if (leg_la.GetComponent<HingeJoint2D>().enabled & tors_a.GetComponent<HingeJoint2D>().enabled) {
                 if (j["leg_l_a"]) {
                     j["leg_l_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
                     j["leg_l_a"].enabled = true;
@@ -586,7 +584,7 @@ public class hel_contr : MonoBehaviour {
             tors_a.GetComponent<HingeJoint2D>().limits = tors;
         }
         // Shift after a fall closes the hands, as long as join.tors is false.
-        if (Shift_key == bl & join.upal == true & join.tors == false & GB.dead == false) {
+        if (Shift_key & join.upal == true & join.tors == false & GB.dead == false) {
             hand_r.GetComponent<SpriteMeshAnimation>().frame = 1;
             hand_l.GetComponent<SpriteMeshAnimation>().frame = 1;
         }
