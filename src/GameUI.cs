@@ -408,7 +408,7 @@ public class GameUI : MonoBehaviour {
         PauseButtonsSC[select_button_menu].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
         var colors = PauseButtonsSC[select_button_menu].colors;
 
-        colors.normalColor = new Color32(255, 255, 255, 255);
+        colors.normalColor = Color.white;
 
         PauseButtonsSC[select_button_menu].colors = colors;
     }

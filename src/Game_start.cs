@@ -472,7 +472,7 @@ DestroyImmediate(corRigidbody2D);
 
 boxColliderObj.transform.position = obj_load[n].p;
 
-boxColliderObj.transform.eulerAngles = new Vector3(0,0,0);
+boxColliderObj.transform.eulerAngles = Vector3.zero;
 
 boxColliderObj.transform.localScale = new Vector3(obj_load[n].s.x,obj_load[n].s.y,1);
 

@@ -131,7 +131,7 @@ private RageSpline trRot;
                 }
 
                 GameObject car2 = (GameObject)Resources.Load("Sprites/EmptyRot", typeof(GameObject));
-                GameObject quad = Instantiate(car2, new Vector3(0, 0, 0), car2.transform.localRotation);
+                GameObject quad = Instantiate(car2, Vector3.zero, car2.transform.localRotation);
 
 
                 if (tr_mass[nn] == 0)
@@ -212,7 +212,7 @@ private RageSpline trRot;
                 
                     if (tr_cam_pos.Count> 0)
                    {
-                        if (tr_cam_pos[nn] != new Vector3(0, 0, 0))
+                        if (tr_cam_pos[nn] != Vector3.zero)
                         {
                             trg.gameObject.SetActive(false);
                             trg.reload = true;

@@ -120,7 +120,7 @@ public class editorF{
     public static void CreateSwitch(float xx, float yy, float r, Color col, int zamok, int o1, int o2, int i, int a, List<objects_trigger>o, List<camera_trigger>m, Transform par, bool editor, int gr){
         if(editor == true){
             GameObject load = (GameObject)Resources.Load("Sprites/w", typeof(GameObject));
-            GameObject newGameObject = UnityEngine.Object.Instantiate(load, new Vector3(xx, yy, 0), Quaternion.AngleAxis(0, Vector3.forward));
+            GameObject newGameObject = UnityEngine.Object.Instantiate(load, new Vector3(xx, yy, 0), Quaternion.identity);
             newGameObject.name = "w";
             newGameObject.transform.SetParent(par);
             GB.Rage = newGameObject.GetComponent<RageSpline>();
