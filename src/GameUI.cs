@@ -17,7 +17,7 @@ public class GameUI : MonoBehaviour {
 
     public static SettingsClass SettingsJSON = new SettingsClass();
 
-    Dictionary<string, Button> b = new Dictionary<string, Button>();
+    Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 
     public GameObject PauseCommunityMenu;
     public GameObject PauseCommunityMenuLogin;
@@ -221,10 +221,10 @@ public class GameUI : MonoBehaviour {
         // IndexOf gives -1 for a name not in the list, so the next index becomes 0. After the last
         // level the index equals Count and the lookup below throws, which is why Finish_level
         // hides NextPG there.
-        int indexx = SelectLevel.LevelName.IndexOf(GB.LevelName) + 1;
+        int nextIndex = SelectLevel.LevelName.IndexOf(GB.LevelName) + 1;
 
 
-        GB.LevelName = SelectLevel.LevelName[indexx];
+        GB.LevelName = SelectLevel.LevelName[nextIndex];
 
         GBgame.load_level = false;
 
@@ -309,10 +309,10 @@ public class GameUI : MonoBehaviour {
             RequestBanner();
             showMenu = "finishplaygame";
 
-           int indexx = SelectLevel.LevelName.IndexOf(GB.LevelName) + 1;
+           int nextIndex = SelectLevel.LevelName.IndexOf(GB.LevelName) + 1;
          // On the last campaign level there is no next level, so NextPG is hidden.
-         if(SelectLevel.LevelName.Count == indexx) {
-                b["NextPG"].gameObject.SetActive(false);
+         if(SelectLevel.LevelName.Count == nextIndex) {
+                buttons["NextPG"].gameObject.SetActive(false);
            }
 
             FinishMenuPlayGame.SetActive(true);
@@ -342,51 +342,51 @@ public class GameUI : MonoBehaviour {
         // Keys are button object names. A name repeated across the arrays makes Add throw, and
         // each name looked up below must exist or the lookup throws.
         foreach (var butt in MainButtons) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
         foreach (var butt in PauseButtons) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
         foreach (var butt in PauseCommunityButtons) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
         foreach (var butt in PauseCommunityButtonsLog) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
         foreach (var butt in FinishButtons) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
         foreach (var butt in FinishButtonsPlayGame) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
         foreach (var butt in FinishButtonsCommunity) {
-            b.Add(butt.name, butt);
+            buttons.Add(butt.name, butt);
         }
-        b["Pause"].onClick.AddListener(() => Pause());
-        b["Resume"].onClick.AddListener(() => Resume());
-        b["Restart"].onClick.AddListener(() => Restart());
-        b["Edit"].onClick.AddListener(() => Edit());
-        b["Exit"].onClick.AddListener(() => Exit());
-        b["RestartF"].onClick.AddListener(() => Restart());
-        b["EditF"].onClick.AddListener(() => Edit());
-        b["ExitF"].onClick.AddListener(() => Exit());
+        buttons["Pause"].onClick.AddListener(() => Pause());
+        buttons["Resume"].onClick.AddListener(() => Resume());
+        buttons["Restart"].onClick.AddListener(() => Restart());
+        buttons["Edit"].onClick.AddListener(() => Edit());
+        buttons["Exit"].onClick.AddListener(() => Exit());
+        buttons["RestartF"].onClick.AddListener(() => Restart());
+        buttons["EditF"].onClick.AddListener(() => Edit());
+        buttons["ExitF"].onClick.AddListener(() => Exit());
 
-        b["RestartPG"].onClick.AddListener(() => Restart());
-        b["NextPG"].onClick.AddListener(() => NextLev());
-        b["ExitPG"].onClick.AddListener(() => Exit());
+        buttons["RestartPG"].onClick.AddListener(() => Restart());
+        buttons["NextPG"].onClick.AddListener(() => NextLev());
+        buttons["ExitPG"].onClick.AddListener(() => Exit());
 
-        b["RestartFComm"].onClick.AddListener(() => Restart());
-        b["ExitFComm"].onClick.AddListener(() => Exit());
+        buttons["RestartFComm"].onClick.AddListener(() => Restart());
+        buttons["ExitFComm"].onClick.AddListener(() => Exit());
 
 
-        b["ResumeComm"].onClick.AddListener(() => Resume());
-        b["RestartComm"].onClick.AddListener(() => Restart());
-        b["ExitComm"].onClick.AddListener(() => Exit());
-        b["ResumeCommLog"].onClick.AddListener(() => Resume());
+        buttons["ResumeComm"].onClick.AddListener(() => Resume());
+        buttons["RestartComm"].onClick.AddListener(() => Restart());
+        buttons["ExitComm"].onClick.AddListener(() => Exit());
+        buttons["ResumeCommLog"].onClick.AddListener(() => Resume());
 
-        b["RestartCommLog"].onClick.AddListener(() => Restart());
-        b["DeleteCommLog"].onClick.AddListener(() => Delete());
-        b["ExitCommLog"].onClick.AddListener(() => Exit());
+        buttons["RestartCommLog"].onClick.AddListener(() => Restart());
+        buttons["DeleteCommLog"].onClick.AddListener(() => Delete());
+        buttons["ExitCommLog"].onClick.AddListener(() => Exit());
 
         MenuStart.SetActive(true);
 

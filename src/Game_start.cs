@@ -537,7 +537,7 @@ boxColliderObj.transform.localScale = new Vector3(obj_load[n].s.x,obj_load[n].s.
 
 GB.Rage = Obj;
 
-Renderer matrace = GB.Rage.GetComponent<Renderer>();
+Renderer sR = GB.Rage.GetComponent<Renderer>();
 
 if (obj_load[n].o == 1) {
 
@@ -563,25 +563,25 @@ boxColliderObj.layer = LayerMask.NameToLayer("objects only");
 
 if (obj_load[n].m > 0) {
 
-matrace.material.SetInt("_Reff", 0);
+sR.material.SetInt("_Reff", 0);
 
 GB.Rage.tag = "dynamic";
 
 if(!boxColliderObj.GetComponent<Rigidbody2D>()){
 
-Rigidbody2D matraceRigidbody2D = boxColliderObj.AddComponent<Rigidbody2D>();
+Rigidbody2D bRigidbody2D = boxColliderObj.AddComponent<Rigidbody2D>();
 
-matraceRigidbody2D.mass = obj_load[n].m;
+bRigidbody2D.mass = obj_load[n].m;
 
-matraceRigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
+bRigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
 
 } else {
 
-Rigidbody2D matraceRigidbody2D = boxColliderObj.GetComponent<Rigidbody2D>();
+Rigidbody2D bRigidbody2D = boxColliderObj.GetComponent<Rigidbody2D>();
 
-matraceRigidbody2D.bodyType = RigidbodyType2D.Static;
+bRigidbody2D.bodyType = RigidbodyType2D.Static;
 
-matraceRigidbody2D.bodyType = RigidbodyType2D.Dynamic;
+bRigidbody2D.bodyType = RigidbodyType2D.Dynamic;
 
 }
 

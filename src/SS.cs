@@ -35,10 +35,10 @@ public class SS : MonoBehaviour {
         int mm = int.Parse(text_obj_mm.text) * 60;
         int ss= int.Parse(text_obj_ss.text) ;
         float ms = float.Parse("0." + text_obj_ms.text, System.Globalization.CultureInfo.InvariantCulture);
-        float sss = mm+ss+ms;
-        print("SAVE TIME " + sss);
+        float time = mm+ss+ms;
+        print("SAVE TIME " + time);
 
-        Camera.main.SendMessage("set_mission_time", sss);
+        Camera.main.SendMessage("set_mission_time", time);
         }
 
 

@@ -34,9 +34,9 @@ public class SliderTrigger : MonoBehaviour
 	/// controls' intermediate values back onto the selection.
 	/// </summary>
 	bool load;
-	Text[] text_r;
+	Text[] text_MASS;
 	Text[] text_ACTIVATE;
-	Text[] text_b;
+	Text[] text_BOUNCE;
 	Text[] text_SMOOTH;
 	Text[] text_ROTATE;
 	Text[] text_COLLISION;
@@ -79,14 +79,14 @@ public class SliderTrigger : MonoBehaviour
 		SET_camera.onClick.AddListener(SetCamF);
 		ACTIVATE_camera.onValueChanged.AddListener(delegate {
 			ACTIVATE.value = ACTIVATE_camera.value; ValueChangeCheck( );});
-		text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-		text_r [0].text = MASS.value.ToString ("#0");
+		text_MASS = MASS.transform.GetComponentsInChildren<Text> (true);
+		text_MASS [0].text = MASS.value.ToString ("#0");
 		text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
 		text_ACTIVATE [0].text = ACTIVATE.value.ToString ("#0");
 		text_OBJECT = OBJECT.transform.GetComponentsInChildren<Text> (true);
 		text_OBJECT [0].text = OBJECT.value.ToString ("#0");
-		text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-		text_b [0].text = BOUNCE.value.ToString ("#0");
+		text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<Text> (true);
+		text_BOUNCE [0].text = BOUNCE.value.ToString ("#0");
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
 		text_SMOOTH [0].text = SMOOTH.value.ToString ("#0");
 		text_ROTATE = ROTATE.transform.GetComponentsInChildren<Text> (true);
@@ -238,7 +238,7 @@ public class SliderTrigger : MonoBehaviour
 			SMOOTH.value = a.VertexDensity;
 		}
 		if ((int)MASS.value == 0) {
-			text_r [0].text = "Static";
+			text_MASS [0].text = "Static";
 		}
 		if ((int)OBJECT.value == 0) {
 			text_OBJECT [0].text = "Nothing";
@@ -440,10 +440,10 @@ public class SliderTrigger : MonoBehaviour
 			}
 		}
 
-		text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-		text_r [0].text = MASS.value.ToString ("#0");
+		text_MASS = MASS.transform.GetComponentsInChildren<Text> (true);
+		text_MASS [0].text = MASS.value.ToString ("#0");
 		if ((int)MASS.value == 0) {
-			text_r [0].text = "Static";
+			text_MASS [0].text = "Static";
 		}
 		text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
 		text_ACTIVATE [0].text = ACTIVATE.value.ToString ("#0");
@@ -476,8 +476,8 @@ public class SliderTrigger : MonoBehaviour
 		} else if ((int)OBJECT.value == 2) {
 			text_OBJECT [0].text = "Delete Object";
 		}
-		text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-		text_b [0].text = BOUNCE.value.ToString ("#0");
+		text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<Text> (true);
+		text_BOUNCE [0].text = BOUNCE.value.ToString ("#0");
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
 		text_SMOOTH [0].text = SMOOTH.value.ToString ("#0");
 		text_ROTATE = ROTATE.transform.GetComponentsInChildren<Text> (true);

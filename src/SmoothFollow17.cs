@@ -45,12 +45,12 @@ public class SmoothFollow17 : MonoBehaviour {
 		// Subtracting the offset also subtracts its z, so the follow point's z moves toward
 		// target.z - CameraOffset.z.
 		FollowCam.transform.position = Vector3.SmoothDamp(FollowCam.transform.position, target.position - CameraOffset, ref _smoothDampVelocityTohk, smoothDampTimeFollowCam);
-		Vector3 tmpv2 = Vector3.SmoothDamp(transform.position, FollowCam.position, ref _smoothDampVelocity, smoothDampTime);
-		transform.position = tmpv2;
+		Vector3 smoothed = Vector3.SmoothDamp(transform.position, FollowCam.position, ref _smoothDampVelocity, smoothDampTime);
+		transform.position = smoothed;
 		// Mirrors the damped position about the follow point; used for an axis only when its
 		// invert flag is set.
-		Vector3 newcoord = FollowCam.position + (FollowCam.position - tmpv2);
-		posX = tmpv2.x;
+		Vector3 newcoord = FollowCam.position + (FollowCam.position - smoothed);
+		posX = smoothed.x;
 		posY = FollowCam.transform.position.y;
 		if (invertX) {
 			posX = newcoord.x;

@@ -42,8 +42,8 @@ public class StartGame : MonoBehaviour {
 
         if (!File.Exists(Application.persistentDataPath + "/settings"))
         {
-            string ssj = JsonUtility.ToJson(SettingsJSON);
-            File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
+            string json = JsonUtility.ToJson(SettingsJSON);
+            File.WriteAllText(Application.persistentDataPath + "/settings", json);
 
             byte[] textBytes = Resources.Load<TextAsset>("track17").bytes;
             File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
@@ -57,9 +57,9 @@ public class StartGame : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/settings"))
         {
 
-            string sas = File.ReadAllText(Application.persistentDataPath + "/settings");
+            string settings = File.ReadAllText(Application.persistentDataPath + "/settings");
              
-            JsonUtility.FromJsonOverwrite(sas, SettingsJSON);
+            JsonUtility.FromJsonOverwrite(settings, SettingsJSON);
             GB.Login = SettingsJSON.login;
             GB.password = SettingsJSON.password;
             GB.CameraZoom = SettingsJSON.camera;
@@ -82,8 +82,8 @@ public class StartGame : MonoBehaviour {
             if (SettingsJSON.r == 0)
             {
                 SettingsJSON.r = 1;
-                string ssj = JsonUtility.ToJson(SettingsJSON);
-                File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
+                string json = JsonUtility.ToJson(SettingsJSON);
+                File.WriteAllText(Application.persistentDataPath + "/settings", json);
 
                 byte[] textBytes = Resources.Load<TextAsset>("track17").bytes;
                 File.WriteAllBytes(Application.persistentDataPath + "/levels/" + "track17", textBytes);
@@ -101,16 +101,16 @@ public class StartGame : MonoBehaviour {
                 string[] files = Directory.GetFiles(Application.persistentDataPath + "/levels");
                 foreach (string file in files)
                 {
-                    string pProjectPath = Path.GetFileName(file);
-                    if (!pProjectPath.Contains("."))
+                    string fileName = Path.GetFileName(file);
+                    if (!fileName.Contains("."))
                     {
-                        string ff = File.ReadAllText(Application.persistentDataPath + "/levels/" + Path.GetFileName(file));
-                        if (ff.Contains("cam_pos"))
+                        string level = File.ReadAllText(Application.persistentDataPath + "/levels/" + Path.GetFileName(file));
+                        if (level.Contains("cam_pos"))
                         {
-                            byte[] ss = Encoding.UTF8.GetBytes(ff);
-                            byte[] TrackLig = LZMAtools.CompressByteArrayToLZMAByteArray(ss);
+                            byte[] enc = Encoding.UTF8.GetBytes(level);
+                            byte[] compress = LZMAtools.CompressByteArrayToLZMAByteArray(enc);
 
-                            File.WriteAllBytes(Application.persistentDataPath + "/levels/" + Path.GetFileName(file), TrackLig);
+                            File.WriteAllBytes(Application.persistentDataPath + "/levels/" + Path.GetFileName(file), compress);
                         }
 
                     }
@@ -135,8 +135,8 @@ public class StartGame : MonoBehaviour {
             SettingsJSON.blood_off = GB.blood_off;
             SettingsJSON.res = GB.res;
 
-            string ssj = JsonUtility.ToJson(SettingsJSON);
-            File.WriteAllText(Application.persistentDataPath + "/settings", ssj);
+            string json = JsonUtility.ToJson(SettingsJSON);
+            File.WriteAllText(Application.persistentDataPath + "/settings", json);
         }
     }
 

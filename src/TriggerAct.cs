@@ -122,33 +122,33 @@ private RageSpline trRot;
            if (trg.gameObject.GetComponentsInChildren<Transform>().Length == 1)
             {
 
-                Rigidbody2D oldlb2D = trg.GetComponent<Rigidbody2D>();
+                Rigidbody2D trgRigidbody2D = trg.GetComponent<Rigidbody2D>();
                 if (!trg.GetComponent<Rigidbody2D>())
                 {
-                    oldlb2D = trg.gameObject.AddComponent<Rigidbody2D>();
-                    oldlb2D.mass = 800;
-                    oldlb2D.interpolation = RigidbodyInterpolation2D.Interpolate;
+                    trgRigidbody2D = trg.gameObject.AddComponent<Rigidbody2D>();
+                    trgRigidbody2D.mass = 800;
+                    trgRigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
                 }
 
-                GameObject car2 = (GameObject)Resources.Load("Sprites/EmptyRot", typeof(GameObject));
-                GameObject quad = Instantiate(car2, Vector3.zero, car2.transform.localRotation);
+                GameObject load = (GameObject)Resources.Load("Sprites/EmptyRot", typeof(GameObject));
+                GameObject axle = Instantiate(load, Vector3.zero, load.transform.localRotation);
 
 
                 if (tr_mass[nn] == 0)
                 {
-                    quad.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+                    axle.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
                 }
 
 
-                quad.transform.parent = oldlb2D.transform;
+                axle.transform.parent = trgRigidbody2D.transform;
 
-                quad.transform.position = oldlb2D.transform.position;
+                axle.transform.position = trgRigidbody2D.transform.position;
 
 
                 HingeJoint2D hinge = trg.gameObject.AddComponent<HingeJoint2D>();
                 hinge.useMotor = true;
 
-                hinge.connectedBody = quad.GetComponent<Rigidbody2D>();
+                hinge.connectedBody = axle.GetComponent<Rigidbody2D>();
                 jm.maxMotorTorque = 10000;
                 jm.motorSpeed = 100 * tr_rot[nn];
                 hinge.motor = jm;
@@ -250,18 +250,18 @@ private RageSpline trRot;
                     {
                         Renderer _renderer = trg.gameObject.GetComponent<Renderer>();
                         _renderer.material.SetInt("_Reff", 0);
-                        Rigidbody2D oldlb2D = trg.gameObject.AddComponent<Rigidbody2D>();
-                        oldlb2D.mass = tr_mass[nn];
-                        oldlb2D.interpolation = RigidbodyInterpolation2D.Interpolate;
+                        Rigidbody2D trgRigidbody2D = trg.gameObject.AddComponent<Rigidbody2D>();
+                        trgRigidbody2D.mass = tr_mass[nn];
+                        trgRigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
 
                         trg.tag = "dynamic";
                         trg.reload = true;
                     }
                     else
                     {
-                        Rigidbody2D oldlb2D = trg.gameObject.GetComponent<Rigidbody2D>();
-                        oldlb2D.mass = tr_mass[nn];
-                        oldlb2D.interpolation = RigidbodyInterpolation2D.Interpolate;
+                        Rigidbody2D trgRigidbody2D = trg.gameObject.GetComponent<Rigidbody2D>();
+                        trgRigidbody2D.mass = tr_mass[nn];
+                        trgRigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
 
                         trg.tag = "dynamic";
                         trg.reload = true;
@@ -269,8 +269,8 @@ private RageSpline trRot;
 
                     if (trg.gameObject.GetComponentsInChildren<Rigidbody2D>().Length > 1 &&trg.gameObject.GetComponentsInChildren<Rigidbody2D>()[1])
                        {
-                            Rigidbody2D treelog2D = trg.gameObject.GetComponentsInChildren<Rigidbody2D>()[1];
-                            treelog2D.bodyType = RigidbodyType2D.Dynamic;
+                            Rigidbody2D childRigidbody2D = trg.gameObject.GetComponentsInChildren<Rigidbody2D>()[1];
+                            childRigidbody2D.bodyType = RigidbodyType2D.Dynamic;
                         }
 
 

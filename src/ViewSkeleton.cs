@@ -86,11 +86,11 @@ public class ViewSkeleton : MonoBehaviour {
                 // active object with the mapped name, or GameObject.Find returns null and the
                 // lookup throws.
                 if (material_name != "l_leg_t") {
-                    Renderer gc = GameObject.Find(physobject_name).GetComponent<Renderer>();
+                    Renderer physobject_renderer = GameObject.Find(physobject_name).GetComponent<Renderer>();
                     child.GetComponent<Renderer>().sortingLayerName = "player";
-                    child.GetComponent<Renderer>().sortingOrder = gc.sortingOrder;
+                    child.GetComponent<Renderer>().sortingOrder = physobject_renderer.sortingOrder;
 
-                    print("NAME  " + material_name + "cccc  " + gc);
+                    print("NAME  " + material_name + "cccc  " + physobject_renderer);
                 }
             }
             if (child.name.Contains("_par")) {

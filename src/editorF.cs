@@ -15,7 +15,7 @@ using UnityEngine.EventSystems;
 /// object's RageSpline in GB.Rage, so callers can keep editing it after the call returns.
 /// </summary>
 public class editorF{
-    private static int oo;
+    private static int linked_id;
     public static void testObject(GameObject newGameObject){Debug.Log("TEST " + newGameObject.name);}
     /// <summary>
     /// Creates a light from the prefab "Sprites/s". tip 0 is a point light with its pivot at the
@@ -140,18 +140,18 @@ public class editorF{
                 Draw_my.all_object[o1].SwSpine.Add(GB.Rage);
                 Draw_my.all_object[o2].SwSpine.Add(GB.Rage);
             }
-            // With one link, oo takes whichever index is non-zero. The line's last two points are
-            // the same, so a three-point line still draws a single segment.
+            // With one link, linked_id takes whichever index is non-zero. The line's last two
+            // points are the same, so a three-point line still draws a single segment.
             if((o1 == 0 & o2 != 0) | (o2 == 0 & o1 != 0)){
-                if(o1 != 0)oo = o1;
-                if(o2 != 0)oo = o2;
+                if(o1 != 0)linked_id = o1;
+                if(o2 != 0)linked_id = o2;
                 LineRenderer line = GB.Rage.GetComponentInChildren<LineRenderer>();
                 line.SetPosition(0, GB.Rage.transform.position);
-                line.SetPosition(1, Draw_my.all_object[oo].transform.position);
-                line.SetPosition(2, Draw_my.all_object[oo].transform.position);
+                line.SetPosition(1, Draw_my.all_object[linked_id].transform.position);
+                line.SetPosition(2, Draw_my.all_object[linked_id].transform.position);
                 line.startColor = col;
                 line.endColor = col;
-                Draw_my.all_object[oo].SwSpine.Add(GB.Rage);
+                Draw_my.all_object[linked_id].SwSpine.Add(GB.Rage);
             }
             GB.Rage.tr_invert = i;
             GB.Rage.tr_activate = a;
@@ -235,12 +235,12 @@ public class editorF{
                 }
             }
             if((o1 == 0 & o2 != 0) | (o2 == 0 & o1 != 0)){
-                if(o1 != 0)oo = o1;
-                if(o2 != 0)oo = o2;
-                RageSpline t = Draw_my.all_object[oo];
-                if(Draw_my.all_object[oo].GetComponent<PolygonCollider2D>().enabled == false){
-                    Draw_my.all_object[oo].GetComponent<PolygonCollider2D>().enabled = true;
-                    Draw_my.all_object[oo].GetComponent<PolygonCollider2D>().isTrigger = true;
+                if(o1 != 0)linked_id = o1;
+                if(o2 != 0)linked_id = o2;
+                RageSpline t = Draw_my.all_object[linked_id];
+                if(Draw_my.all_object[linked_id].GetComponent<PolygonCollider2D>().enabled == false){
+                    Draw_my.all_object[linked_id].GetComponent<PolygonCollider2D>().enabled = true;
+                    Draw_my.all_object[linked_id].GetComponent<PolygonCollider2D>().isTrigger = true;
                 }
                 if(t.gameObject.GetComponent<TriggerAct>() == null){
                     TriggerAct trigger_act = t.gameObject.AddComponent<TriggerAct>();
@@ -252,7 +252,7 @@ public class editorF{
                     trigger_act.tr_follow.Add(m.Count > 0 ? m[0].f : 0);
                     trigger_act.tr_act = a;
                     // With one link the triggering object is also its own target.
-                    trigger_act.target_obj.Add(Draw_my.all_object[oo]);
+                    trigger_act.target_obj.Add(Draw_my.all_object[linked_id]);
                     if(a == 3)t.gameObject.SendMessage("Activate");
                     Debug.Log(o[0].d);
                 }
@@ -266,7 +266,7 @@ public class editorF{
                         trigger_act.tr_cam_pos.Add(m.Count > 0 ? m[0].v : Vector3.zero);
                         trigger_act.tr_follow.Add(m.Count > 0 ? m[0].f : 0);
                         trigger_act.tr_act = a;
-                        trigger_act.target_obj.Add(Draw_my.all_object[oo]);
+                        trigger_act.target_obj.Add(Draw_my.all_object[linked_id]);
                         trigger_act.tr_on = 0;
                         trigger_act.Ncontacts = 0;
                         if(a == 3)t.gameObject.SendMessage("Activate");

@@ -94,8 +94,8 @@ public class hel_contr : MonoBehaviour {
     //Skript
     private HingeJoint2D hinge;
     private JointMotor2D motor;
-    private HingeJoint2D Hinge;
-    private JointMotor2D motor2;
+    private HingeJoint2D hinge_zad;
+    private JointMotor2D motor_zad;
     public SpringJoint2D[] joint;
 
     private bool jump_beg;
@@ -144,8 +144,8 @@ public class hel_contr : MonoBehaviour {
         com.transform.localPosition = new Vector3(rama.GetComponent<Rigidbody2D>().centerOfMass.x, rama.GetComponent<Rigidbody2D>().centerOfMass.y, 0);
         hinge = zve.GetComponent<HingeJoint2D>();
         motor = hinge.motor;
-        Hinge = coleso_zad.GetComponent<HingeJoint2D>();
-        motor2 = Hinge.motor;
+        hinge_zad = coleso_zad.GetComponent<HingeJoint2D>();
+        motor_zad = hinge_zad.motor;
         // At least two springs are expected on tors_a. Index 0 is the left/up lean spring and
         // index 1 the right/down one.
         sj = tors_a.GetComponents<SpringJoint2D>();
@@ -383,8 +383,8 @@ public class hel_contr : MonoBehaviour {
             coleso_zad.GetComponent<Rigidbody2D>().AddTorque(0);
             // On brake release the rear hinge gets back the motor read in Start, and its motor is
             // switched off.
-            Hinge.motor = motor2;
-            Hinge.useMotor = false;
+            hinge_zad.motor = motor_zad;
+            hinge_zad.useMotor = false;
             torm_raz = false;
         }
         //ped

@@ -56,10 +56,10 @@ public class join : MonoBehaviour {
         noglim1.min = -5f;
         noglim1.max = 155f;
         noglim[0].limits = noglim1;
-        JointAngleLimits2D nongim = nogflim[0].limits;
-        nongim.min = -5f;
-        nongim.max = 155f;
-        nogflim[0].limits = nongim;
+        JointAngleLimits2D nogflim1 = nogflim[0].limits;
+        nogflim1.min = -5f;
+        nogflim1.max = 155f;
+        nogflim[0].limits = nogflim1;
         for (int i = 0; i <2; i++) {
             Destroy(Spr1[i]);
         }
